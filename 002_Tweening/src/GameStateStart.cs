@@ -1,0 +1,12 @@
+public class GameStateStart : BaseGameState
+{
+    public GameStateStart()
+    {
+        state = GameStateEnum.Start;
+    }
+
+    public override void EnterState()
+    {
+        UIManager.Instance.ShowPage<UIGameStart>();
+    }
+}
