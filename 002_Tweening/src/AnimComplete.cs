@@ -13,7 +13,7 @@ public class AnimComplete : MonoBehaviour
     public void SetActive()
     {
         BlockNumAndType test = GetComponentInParent<BlockNumAndType>();
-        if (test.InfoLine.TypeLine == BlockType.Line)
+        if (test.InfoLine.TypeLine == LineType.Block)
         {
             TestExtend.SetActive(transform, false);
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets._Scripts.Framework.Logic.GameStation.MVCFramework.Common;
 using System;
 using Random = UnityEngine.Random;
 

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Assets._Scripts.Framework.Logic.GameStation;
 using UnityEngine;
 
 public class GameLogic : MonoBehaviour

@@ -1,4 +1,3 @@
-using MathExplode;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Twenty48Config;
 using UnityEngine.UI;
 
 /// <summary>

@@ -132,21 +132,21 @@ public class UIGameSkin : BaseUIPage
                     // 600, 900 and 1200 seconds for packs 1, 2 and 3.
                     if (GameLogic.isDebug && item.Index == 1)
                     {
-                        Gold(TheSpeceBallData.Gode(item.Index), 5);
+                        this.Gold(TheSpeceBallData.Gode(item.Index), 5);
                         GameDataManager.PlayerGoldNum += 5;
                         GameDataManager.Instance.nextFreeDate1 = DateTime.Now.AddSeconds(600);
                         return;
                     }
                     if (GameLogic.isDebug && item.Index == 2)
                     {
-                        Gold(TheSpeceBallData.Gode(item.Index), 5);
+                        this.Gold(TheSpeceBallData.Gode(item.Index), 5);
                         GameDataManager.PlayerGoldNum += 5;
                         GameDataManager.Instance.nextFreeDate2 = DateTime.Now.AddSeconds(900);
                         return;
                     }
                     if (GameLogic.isDebug && item.Index == 3)
                     {
-                        Gold(TheSpeceBallData.Gode(item.Index), 5);
+                        this.Gold(TheSpeceBallData.Gode(item.Index), 5);
                         GameDataManager.PlayerGoldNum += 5;
                         GameDataManager.Instance.nextFreeDate3 = DateTime.Now.AddSeconds(1200);
                         return;

@@ -1,0 +1,5 @@
+public enum BallType
+{
+    Normal,
+    Prism
+}

@@ -1,0 +1,4 @@
+public class BlockInfo
+{
+    public BlockType TypeBlock;
+}

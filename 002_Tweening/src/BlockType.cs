@@ -1,0 +1,9 @@
+public enum BlockType
+{
+    Normal,
+    Advance,
+    Boom,
+    prism,
+    BlackHole,
+    Double
+}

@@ -1,0 +1,8 @@
+public enum CardType
+{
+    Normal,
+    Boom,
+    Repeal,
+    Replace,
+    AllPower
+}

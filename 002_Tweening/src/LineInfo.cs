@@ -1,0 +1,4 @@
+public class LineInfo
+{
+    public LineType TypeLine;
+}

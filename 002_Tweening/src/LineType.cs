@@ -1,0 +1,6 @@
+public enum LineType
+{
+    Block,
+    Suppy,
+    Gold
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 对象类型
+/// </summary>
+public enum ObjectEnum
+{
+    GoCtrl,
+    Data
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 角色类型
+/// </summary>
+public enum RoleType
+{
+    None
+}

@@ -1,0 +1,5 @@
+public enum UIPageType
+{
+    Normal,
+    BackGround
+}

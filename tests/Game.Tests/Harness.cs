@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game through the player, as the phone does, with a fresh data folder; a restart keeps
+/// the folder and drops everything the running program held.
+/// </summary>
+public static class Harness
+{
+    public static string DataDir { get; private set; }
+
+    public static void Boot(int seed = 1)
+    {
+        DataDir = Path.Combine(Path.GetTempPath(), "ballgame-tests", Guid.NewGuid().ToString("N"));
+        Start(seed);
+    }
+
+    /// <summary>A running engine with no scene loaded, on a fresh data folder.</summary>
+    public static void Empty()
+    {
+        DataDir = Path.Combine(Path.GetTempPath(), "ballgame-tests", Guid.NewGuid().ToString("N"));
+        ResetStatics();
+        Engine.Reset();
+        Application.persistentDataPath = DataDir;
+    }
+
+    /// <summary>Quits (PlayerPrefs are written) and starts the program again on the same data.</summary>
+    public static void Restart(int seed = 1)
+    {
+        Engine.Quit();
+        Start(seed);
+    }
+
+    static void Start(int seed)
+    {
+        ResetStatics();
+        UnityEngine.Random.InitState(seed);
+        Player.Boot(DataDir);
+    }
+
+    /// <summary>Boots and runs through the logo into the ball game's start page.</summary>
+    public static void BootToStartPage(int seed = 1)
+    {
+        Boot(seed);
+        Run("wait 3");
+    }
+
+    public static void Run(params string[] commands)
+    {
+        foreach (string c in commands) Player.Execute(c);
+    }
+
+    public static GameObject Find(string path) { return Player.Find(path); }
+
+    public static T Page<T>() where T : BaseUIPage { return UIManager.Instance.GetPage<T>(); }
+
+    public static string Text(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>().text; }
+
+    /// <summary>
+    /// A new process starts with every static at its initial value; so does each test. The values are
+    /// read once, before any test runs game code; a collection starts empty again.
+    /// </summary>
+    static readonly System.Collections.Generic.List<(FieldInfo field, object value)> initial = Snapshot();
+
+    static System.Collections.Generic.List<(FieldInfo, object)> Snapshot()
+    {
+        var list = new System.Collections.Generic.List<(FieldInfo, object)>();
+        foreach (Type type in typeof(GameLogic).Assembly.GetTypes().Concat(ClosedBases()))
+        {
+            if (type.ContainsGenericParameters) continue;
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) list.Add((f, f.GetValue(null)));
+        }
+        return list;
+    }
+
+    static System.Collections.Generic.IEnumerable<Type> ClosedBases()
+    {
+        foreach (Type type in typeof(GameLogic).Assembly.GetTypes())
+            for (Type b = type.BaseType; b != null; b = b.BaseType)
+                if (b.IsGenericType && !b.ContainsGenericParameters) yield return b;
+    }
+
+    static void ResetStatics()
+    {
+        foreach (var (field, value) in initial)
+            field.SetValue(null, value is System.Collections.ICollection ? Activator.CreateInstance(value.GetType()) : value);
+    }
+}
