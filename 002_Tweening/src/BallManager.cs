@@ -73,7 +73,11 @@ public class BallManager : MonoBehaviour
         {
             LayOutBalls();
         }
-        if (BallList.Count > 0 && !TheSpeceBallData.isPause)
+        if (!GamePlayer.Instance.IsFlying && GamePlayer.Instance.FirstBall != null)
+        {
+            TextBallNum();
+        }
+        if (BallList.Count > 0 && !TheSpeceBallData.isPause && !TheSpeceBallData.isLevel)
         {
             fireTime -= Time.deltaTime;
             if (fireTime <= 0)
@@ -91,7 +95,7 @@ public class BallManager : MonoBehaviour
                 }
             }
         }
-        if (TheSpeceBallData.isSpeedUp && !TheSpeceBallData.isPause && GamePlayer.Instance.IsFlying)
+        if (TheSpeceBallData.isSpeedUp && !TheSpeceBallData.isPause && !TheSpeceBallData.isLevel && GamePlayer.Instance.IsFlying)
         {
             timeSpeedUp += Time.unscaledDeltaTime;
             if (timeSpeedUp >= SpeedUpTime * NumTimeScore && NumTimeScore < 3)

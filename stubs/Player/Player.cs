@@ -39,12 +39,13 @@ public static class Player
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return true;
         float Num(int i) { return float.Parse(w[i], CultureInfo.InvariantCulture); }
+        string rest = w.Length > 1 ? line.Trim().Substring(w[0].Length).Trim() : null;
         switch (w[0])
         {
             case "frames": Engine.Frames((int)Num(1)); break;
             case "wait": Engine.Wait(Num(1)); break;
             case "touch": Input.Touch(w[1], Num(2), Num(3)); Engine.Frame(); break;
-            case "click": Click(w[1]); break;
+            case "click": Click(rest); break;
             case "send":
                 GameObject receiver = GameObject.Find(w[1]);
                 if (receiver == null) Console.WriteLine("send: no object " + w[1]);
@@ -52,7 +53,7 @@ public static class Player
                 Engine.Frame();
                 break;
             case "scene": SceneManager.LoadScene((int)Num(1)); Engine.Frame(); break;
-            case "dump": Dump(w.Length > 1 ? w[1] : null); break;
+            case "dump": Dump(rest); break;
             case "quit": Engine.Quit(); return false;
             default: Console.WriteLine("unknown command: " + w[0]); break;
         }

@@ -48,9 +48,46 @@ public static class Harness
         Run("wait 3");
     }
 
+    /// <summary>Plays from the start page into the Run state; a touch closes the commentary and the finger page.</summary>
+    public static void Play(int seed = 1)
+    {
+        BootToStartPage(seed);
+        Run("click Button_Start", "wait 2", "touch down 540 1000", "touch up 540 1000", "wait 0.5");
+    }
+
+    /// <summary>Aims from the first ball at a world point and lets go, as a finger does.</summary>
+    public static void FireAt(Vector3 world)
+    {
+        Vector3 s = new Camera().WorldToScreenPoint(world);
+        Run("touch down 540 600", $"touch move {s.x:F0} {s.y:F0}", $"touch up {s.x:F0} {s.y:F0}");
+    }
+
+    /// <summary>Waits until every ball has landed and gathered, then for the rows to settle.</summary>
+    public static void WaitForTurnEnd(float seconds = 20)
+    {
+        for (float t = 0; t < seconds && (GamePlayer.Instance.IsFlying || BallManager.Instance.IsPrismFlying); t += 0.5f) Run("wait 0.5");
+        Run("wait 1.5");
+    }
+
+    public static System.Collections.Generic.List<BlockNumAndType> Blocks()
+    {
+        return BlockManager.Instance.ListBlockManager.SelectMany(l => l.ListBlock).Where(b => b != null).ToList();
+    }
+
     public static void Run(params string[] commands)
     {
         foreach (string c in commands) Player.Execute(c);
+    }
+
+    /// <summary>Runs the commands and gives what the game printed meanwhile.</summary>
+    public static string Log(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { Run(commands); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
     }
 
     public static GameObject Find(string path) { return Player.Find(path); }

@@ -1,0 +1,139 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A turn of the ball game: aim, fire, hits, pickups, special blocks and the level page.</summary>
+public class TurnTests
+{
+    [Fact]
+    public void AFiredTurnHitsBlocksMovesTheRowsAndBearsANewOne()
+    {
+        Harness.Play();
+        LineManager first = BlockManager.Instance.ListBlockManager.Single();
+        BlockNumAndType target = first.ListBlock.First(b => b.InfoLine.TypeLine == LineType.Block);
+        int before = target.TextNow;
+        float y = first.transform.localPosition.y;
+        Harness.FireAt(target.transform.position);
+        Harness.WaitForTurnEnd();
+
+        Assert.True(target == null || target.TextNow < before);
+        Assert.Equal(2, BlockManager.LineNum);
+        Assert.Equal("2", Harness.Text("Text _Score"));
+        Assert.Equal(2, BlockManager.Instance.ListBlockManager.Count);
+        Assert.Equal(y - TheSpeceBallData.YLineOffset, first.transform.localPosition.y, 2);
+        Assert.Equal(-720, GamePlayer.Instance.FirstBall.transform.localPosition.y, 2);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ASupplyBallRaisesTheBallCount()
+    {
+        Harness.Play();
+        BlockNumAndType supply = Harness.Blocks().First(b => b.InfoLine.TypeLine == LineType.Suppy);
+        Harness.FireAt(supply.transform.position);
+        Harness.WaitForTurnEnd();
+
+        Assert.True(supply == null);
+        Assert.Equal(2, GameManager.BallCount);
+        Assert.Equal(2, GamePlayer.Instance.ListBall.Count);
+        Assert.Equal("x2", Harness.Text("Text_BallNum"));
+        Assert.Equal(2, Singleton<GamePlayerPrefsManager>.Instance.GetIntData(GamePlayerPrefsManager.PlayerBallNum));
+    }
+
+    [Fact]
+    public void ABoomBlockHurtsItsNeighbours()
+    {
+        Harness.Play(3);
+        LineManager line = BlockManager.Instance.ListBlockManager.Single();
+        BlockNumAndType boom = line.ListBlock.First(b => b.InfoLine.TypeLine == LineType.Block);
+        boom.SetTypeBoom(1);
+        boom.TextNow = 1;
+        BlockNumAndType neighbour = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Block/BlockRed"), line.transform).GetComponent<BlockNumAndType>();
+        neighbour.transform.localPosition = boom.transform.localPosition + new Vector3(TheSpeceBallData.XBlockOffset * (boom.transform.localPosition.x < 0 ? 1 : -1), 0, 0);
+        neighbour.TextNow = 5;
+        line.ListBlock.Add(neighbour);
+        Harness.Run("frames 2");
+        Harness.FireAt(boom.transform.position);
+        Harness.Run("wait 3");
+
+        Assert.True(boom == null);
+        Assert.Equal(5 - BlockManager.LineNum, neighbour.TextNow);
+    }
+
+    [Fact]
+    public void APrismSplitsABall()
+    {
+        Harness.Play();
+        BlockNumAndType block = Harness.Blocks().First(b => b.InfoLine.TypeLine == LineType.Block);
+        LineManager line = block.GetComponentInParent<LineManager>();
+        block.SetTypePrism();
+        BlockNumAndType prism = line.ListBlock.First(b => b.InfoBlock.TypeBlock == BlockType.prism);
+        Harness.Run("frames 2");
+        Harness.FireAt(prism.transform.position);
+        Harness.Run("wait 2.5");
+
+        Assert.NotEmpty(BallManager.Instance.PrismBall);
+        Assert.True(line.isPrismTrigger);
+        Harness.WaitForTurnEnd();
+        Assert.True(prism == null);
+        Assert.Empty(BallManager.Instance.PrismBall);
+    }
+
+    [Fact]
+    public void ABlackHoleTakesABall()
+    {
+        Harness.Play();
+        GameManager.BallCount = 5;
+        GameDataManager.PlayerBallNum = 5;
+        GamePlayer.Instance.Clear();
+        Harness.Run("frames 2");
+        BlockNumAndType hole = Harness.Blocks().First(b => b.InfoLine.TypeLine == LineType.Block);
+        hole.TextNow = 1;
+        hole.SetTypeBlackHole();
+        hole.TextNow = 9;
+        Harness.FireAt(hole.transform.position);
+        Harness.WaitForTurnEnd();
+
+        // Each ball that meets the hole is taken while at least four remain.
+        Assert.Equal(3, GameManager.BallCount);
+        Assert.Equal(3, GamePlayer.Instance.ListBall.Count);
+        Assert.Equal(3, Singleton<GamePlayerPrefsManager>.Instance.GetIntData(GamePlayerPrefsManager.PlayerBallNum));
+    }
+
+    [Fact]
+    public void DeadBlocksFillTheExpBarAndALevelUpPausesTheBallsForTwoSeconds()
+    {
+        Harness.Play();
+        GameDataManager.Exp = PlayerLevelUps.Instance.GetPlayerExpByLevel(1).Exp - 1;
+        BlockNumAndType block = Harness.Blocks().First(b => b.InfoLine.TypeLine == LineType.Block);
+        block.TextNow = 1;
+        Harness.FireAt(block.transform.position);
+        Harness.Run("wait 2");
+
+        Assert.Equal(2, GameDataManager.Level);
+        Assert.NotNull(Harness.Find("Cn_Panel_LevelUp(Clone)"));
+        Assert.Equal("2", Harness.Text("Text_LevelNow"));
+        Ball ball = GamePlayer.Instance.ListBall[0];
+        Vector3 held = ball.transform.position;
+        Harness.Run("wait 1");
+        Assert.Equal(held, ball.transform.position);
+        Harness.Run("wait 1.2");
+        Assert.Null(Harness.Find("Cn_Panel_LevelUp(Clone)"));
+        Assert.NotEqual(held, ball.transform.position);
+        Assert.Equal(0f, Harness.Find("Static_Image_ProgressBar").GetComponent<UnityEngine.UI.Image>().fillAmount);
+    }
+
+    [Fact]
+    public void ATouchClosesTheCommentaryAndTheFingerPage()
+    {
+        Harness.BootToStartPage();
+        Harness.Run("click Button_Start", "wait 2");
+        Assert.NotNull(Harness.Find("Panel_CharacterCommentary(Clone)"));
+        Assert.NotNull(Harness.Find("Cn_Panel_TeachFinger(Clone)"));
+        Harness.Run("touch down 540 1000", "touch up 540 1000", "wait 0.5");
+
+        Assert.Null(Harness.Find("Panel_CharacterCommentary(Clone)"));
+        Assert.Null(Harness.Find("Cn_Panel_TeachFinger(Clone)"));
+        Assert.False(TheSpeceBallData.isChar);
+    }
+}
