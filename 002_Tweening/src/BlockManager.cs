@@ -130,7 +130,10 @@ public class BlockManager : MonoBehaviour
             {
                 continue;
             }
-            LineManager line = NewLine(cells[0][6]);
+            // Rows stand on a grid one YLineOffset apart below TopY; a row saved during its step down
+            // is put where that step ends.
+            int steps = Mathf.CeilToInt((TopY - cells[0][6]) / TheSpeceBallData.YLineOffset);
+            LineManager line = NewLine(TopY - steps * TheSpeceBallData.YLineOffset);
             foreach (List<int> cell in cells)
             {
                 int color = cell[0], typeBlock = cell[3], typeLine = cell[4];

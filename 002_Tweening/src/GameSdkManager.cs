@@ -56,7 +56,7 @@ public class GameSdkManager : Singleton<GameSdkManager>
                 Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerGoldNum", GameDataManager.PlayerGoldNum);
 
                 UIManager.Instance.GetPage<UIGameSkin>().Gold(TheSpeceBallData.Gode(2), 5);
-                GameDataManager.Instance.nextFreeDate1 = System.DateTime.Now.AddSeconds(900);
+                GameDataManager.Instance.nextFreeDate2 = System.DateTime.Now.AddSeconds(900);
             }
             if (rewardType == "Gold3")
             {
@@ -64,7 +64,7 @@ public class GameSdkManager : Singleton<GameSdkManager>
                 //保存金币
                 Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerGoldNum", GameDataManager.PlayerGoldNum);
                 UIManager.Instance.GetPage<UIGameSkin>().Gold(TheSpeceBallData.Gode(3), 5);
-                GameDataManager.Instance.nextFreeDate1 = System.DateTime.Now.AddSeconds(1200);
+                GameDataManager.Instance.nextFreeDate3 = System.DateTime.Now.AddSeconds(1200);
             }
             //障碍物
             if (rewardType == "RepealNumAdd")

@@ -541,8 +541,7 @@ public class LineManager : MonoBehaviour
 
     /// <summary>
     /// Colour is read from the name Unity gives a prefab clone. Codes are 0 green, 1 blue, 2 pink,
-    /// 3 yellow, 4 red and 6 non-block, which is not BlockName's case order. A block matching no
-    /// name adds nothing, putting ContinueColor out of line with the other lists.
+    /// 3 yellow, 4 red and 6 for a non-block or a prism, which is not BlockName's case order.
     /// </summary>
     public void SaveBlockColor(BlockNumAndType color)
     {
@@ -566,7 +565,7 @@ public class LineManager : MonoBehaviour
         {
             ContinueColor.Add(4);
         }
-        else if (color.InfoLine.TypeLine != LineType.Block)
+        else if (color.InfoLine.TypeLine != LineType.Block || color.InfoBlock.TypeBlock == BlockType.prism)
         {
             ContinueColor.Add(6);
         }

@@ -69,6 +69,15 @@ public static class Harness
         Run("wait 1.5");
     }
 
+    /// <summary>Puts the lowest row just above the bottom line and lets it take its step down onto it.</summary>
+    public static void SinkLowestRow()
+    {
+        LineManager lowest = BlockManager.Instance.ListBlockManager[0];
+        lowest.transform.localPosition = new Vector3(0, -500, 0);
+        lowest.Remove();
+        Run("wait 1.2");
+    }
+
     public static System.Collections.Generic.List<BlockNumAndType> Blocks()
     {
         return BlockManager.Instance.ListBlockManager.SelectMany(l => l.ListBlock).Where(b => b != null).ToList();
