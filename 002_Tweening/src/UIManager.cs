@@ -12,7 +12,6 @@ public class UIManager : MonoBehaviour
     public Camera uiCamera;
 
     private Dictionary<Type, BaseUIPage> pageDic = new Dictionary<Type, BaseUIPage>();
-    private List<BaseUIPage> shownPages = new List<BaseUIPage>();
 
     void Awake()
     {
@@ -27,14 +26,14 @@ public class UIManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Every page made so far is updated, closed ones too: a page's Update finishes what its close
+    /// button began (Panel_Teach and Panel_CharacterCommentary clear their flags there).
+    /// </summary>
     void Update()
     {
-        foreach (BaseUIPage page in shownPages.ToArray())
+        foreach (BaseUIPage page in new List<BaseUIPage>(pageDic.Values))
         {
-            if (!page.isShown)
-            {
-                continue;
-            }
             try
             {
                 page.Update();
@@ -56,17 +55,13 @@ public class UIManager : MonoBehaviour
         }
         if (page.mode == UIPageMode.NoHideBackGround)
         {
-            foreach (BaseUIPage other in shownPages.ToArray())
+            foreach (BaseUIPage other in new List<BaseUIPage>(pageDic.Values))
             {
-                if (other != page && other.type != UIPageType.BackGround)
+                if (other != page && other.isShown && other.type != UIPageType.BackGround)
                 {
                     ClosePage(other);
                 }
             }
-        }
-        if (!shownPages.Contains(page))
-        {
-            shownPages.Add(page);
         }
         page.Show(transform);
     }
@@ -89,7 +84,6 @@ public class UIManager : MonoBehaviour
 
     public void ClosePage(BaseUIPage _page)
     {
-        shownPages.Remove(_page);
         _page.Close();
     }
 }

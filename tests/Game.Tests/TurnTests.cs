@@ -124,6 +124,28 @@ public class TurnTests
     }
 
     [Fact]
+    public void TheTeachPageShowsTheFirstTimeAndItsOkLetsAimingGoOn()
+    {
+        Harness.Play();
+        BlockManager.LineNum = 3;
+        BlockManager.Instance.BornBlock();
+        Harness.Run("frames 1");
+        Assert.NotNull(Harness.Find("Panel_Teach(Clone)"));
+        Assert.StartsWith("炸弹怪物", Harness.Text("Text_Description"));
+        Assert.Contains(Harness.Blocks(), b => b.InfoBlock.TypeBlock == BlockType.Boom);
+        Harness.FireAt(new Vector3(0, 5, 0));
+        Assert.False(GamePlayer.Instance.IsFlying);
+
+        Harness.Run("click Button_Ok", "wait 0.1");
+        Harness.FireAt(new Vector3(0, 5, 0));
+        Assert.True(GamePlayer.Instance.IsFlying);
+        BlockManager.LineNum = 7;
+        BlockManager.Instance.BornBlock();
+        Harness.Run("frames 1");
+        Assert.Null(Harness.Find("Panel_Teach(Clone)"));
+    }
+
+    [Fact]
     public void ATouchClosesTheCommentaryAndTheFingerPage()
     {
         Harness.BootToStartPage();
@@ -134,6 +156,11 @@ public class TurnTests
 
         Assert.Null(Harness.Find("Panel_CharacterCommentary(Clone)"));
         Assert.Null(Harness.Find("Cn_Panel_TeachFinger(Clone)"));
+        Assert.False(TheSpeceBallData.isChar);
+
+        Harness.BootToStartPage();
+        Harness.Run("click Button_Start", "wait 2", "click ButtonClose", "click Cn_Panel_TeachFinger(Clone)/Close", "wait 0.3");
+        Assert.Null(Harness.Find("Panel_CharacterCommentary(Clone)"));
         Assert.False(TheSpeceBallData.isChar);
     }
 }
