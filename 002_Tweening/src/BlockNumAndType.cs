@@ -406,6 +406,7 @@ public class BlockNumAndType : MonoBehaviour {
                     { 
                         UIManager.Instance.ShowPage<Panel_Resurrection>();
                         Singleton<SoundManager>.Instance.PlayMusic(SoundManager.Game_Failure);
+                        Singleton<SoundManager>.Instance.PlayShcok();
                     }
                     else
                     {

@@ -28,16 +28,15 @@ namespace DG.Tweening
             if (!targetAlive()) { active = false; return true; }
             if (!started) { started = true; Begin(); }
             elapsed += dt;
-            float t = duration <= 0 ? 1 : Math.Min(1, elapsed / duration);
-            Apply(t);
-            if (t < 1) return false;
+            if (!Step(dt)) return false;
             completed = true;
             if (!inSequence) active = false;
             onComplete?.Invoke();
             return true;
         }
         internal virtual void Begin() { }
-        internal abstract void Apply(float t);
+        /// <summary>Applies the tween's progress; true once it has reached its end.</summary>
+        internal abstract bool Step(float dt);
     }
 
     public class Tweener : Tween
@@ -45,7 +44,12 @@ namespace DG.Tweening
         internal Action begin;
         internal Action<float> apply;
         internal override void Begin() { begin(); }
-        internal override void Apply(float t) { apply(t); }
+        internal override bool Step(float dt)
+        {
+            float t = duration <= 0 ? 1 : Math.Min(1, elapsed / duration);
+            apply(t);
+            return t >= 1;
+        }
     }
 
     public sealed class Sequence : Tween
@@ -61,15 +65,15 @@ namespace DG.Tweening
             return this;
         }
         public Sequence AppendCallback(TweenCallback callback) { return Append(new Tweener { begin = () => { }, apply = t => callback() }); }
-        internal override void Apply(float t)
+        internal override bool Step(float dt)
         {
-            float dt = Time.deltaTime;
             while (current < steps.Count)
             {
-                if (!steps[current].Advance(dt)) return;
+                if (!steps[current].Advance(dt)) return false;
                 dt = 0;
                 current++;
             }
+            return true;
         }
     }
 

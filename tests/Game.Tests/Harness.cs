@@ -89,12 +89,14 @@ public static class Harness
     }
 
     /// <summary>Runs the commands and gives what the game printed meanwhile.</summary>
-    public static string Log(params string[] commands)
+    public static string Log(params string[] commands) { return Log(() => Run(commands)); }
+
+    public static string Log(Action action)
     {
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();
         Console.SetOut(log);
-        try { Run(commands); }
+        try { action(); }
         finally { Console.SetOut(console); }
         return log.ToString();
     }
