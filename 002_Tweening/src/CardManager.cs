@@ -238,11 +238,10 @@ public class CardManager : MonoBehaviour
     /// </summary>
     public void GetInfo()
     {
-        // A NullInfo value of 1 skips loading exactly once and is then set back to 0, so the next
-        // load reads the columns again.
+        // A NullInfo value of 1 means no columns are saved, so there is nothing to load. SaveInfo
+        // keeps no columns, so the flag stays at 1.
         if (Singleton<GamePlayerPrefsManager>.Instance.GetIntData("NullInfo") == 1)
         {
-            Singleton<GamePlayerPrefsManager>.Instance.SaveData("NullInfo", 0);
         }
         else
         {

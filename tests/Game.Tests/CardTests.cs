@@ -1,0 +1,131 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The card game of scene 2: dealing, drops, merges and their score, the wildcard and the skills.</summary>
+public class CardTests
+{
+    static Card Field(string name)
+    {
+        return (Card)typeof(CardManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CardManager._instance);
+    }
+    static Card Top() { return Field("theFirstCard"); }
+    static Card Bottom() { return Field("theSecondCard"); }
+    static LineController Column(int n) { return CardManager._instance.ListBack[n - 1]; }
+
+    static void Start()
+    {
+        Harness.BootToStartPage();
+        Harness.Run("scene 2", "wait 1");
+    }
+
+    /// <summary>Drags the top card from its place onto column n (0: below the columns) and lets go.</summary>
+    static void Drop(int n, float wait = 1.5f)
+    {
+        Vector3 at = n == 0 ? new Vector3(540, 300) : new Camera().WorldToScreenPoint(Column(n).transform.position);
+        Harness.Run("touch down 540 200", $"touch move {at.x:F0} {at.y - 100:F0}", $"touch move {at.x:F0} {at.y:F0}", $"touch up {at.x:F0} {at.y:F0}", $"wait {wait}");
+    }
+
+    static int[] Values(int n) { return Column(n).listCard.Select(c => c.Info.Value).ToArray(); }
+
+    [Fact]
+    public void ADealtCardDroppedOnAnEmptyColumnStaysAndTheNextCardComesUp()
+    {
+        Start();
+        Card top = Top(), bottom = Bottom();
+        int value = top.Info.Value;
+        Drop(1);
+
+        Assert.Equal(new[] { value }, Values(1));
+        Assert.Same(top.transform.parent, Column(1).UI.CardFinalParent);
+        Assert.Same(bottom, Top());
+        Assert.NotSame(bottom, Bottom());
+        Assert.True(Top().enabled);
+        Assert.False(Bottom().enabled);
+
+        Harness.Restart();
+        Harness.Run("wait 3", "scene 2", "wait 1");
+        top = Top();
+        Drop(4);
+        Assert.Equal(new[] { top.Info.Value }, Values(4));
+    }
+
+    [Fact]
+    public void EqualCardsMergeIntoTheDoubleAndChainsScoreEachStep()
+    {
+        Start();
+        Top().Info.Value = 8;
+        Drop(2);
+        Top().Info.Value = 4;
+        Drop(2);
+        Assert.Equal(new[] { 8, 4 }, Values(2));
+        Top().Info.Value = 4;
+        Drop(2, 3);
+
+        Assert.Equal(new[] { 16 }, Values(2));
+        Assert.Equal("Card16(Clone)", Column(2).listCard[0].name);
+        // 4 x 2 for the first merge, then 2 x 4 x 2 x 2 for the chained one.
+        Assert.Equal(40, CardManager.FinalScore);
+        Assert.Equal(40, Singleton<GamePlayerPrefsManager>.Instance.GetIntData(GamePlayerPrefsManager.PlayerScore));
+        Assert.True(Column(2).isAnimationfinish);
+    }
+
+    [Fact]
+    public void AWildcardTakesTheValueItLandsOn()
+    {
+        Start();
+        Top().Info.Value = 32;
+        Drop(3);
+        CardManager._instance.AllPowerful();
+        Assert.Equal(CardType.AllPower, Top().Info.Type);
+        Assert.Equal(1, Top().Info.Value);
+        Drop(3, 2);
+
+        Assert.Equal(new[] { 64 }, Values(3));
+    }
+
+    [Fact]
+    public void ADropOutsideAColumnSnapsBack()
+    {
+        Start();
+        Card top = Top();
+        Drop(0);
+
+        Assert.Same(top, Top());
+        Assert.Equal(CardManager.theFirstCardPlace.position, top.transform.position);
+        Assert.All(CardManager._instance.ListBack, l => Assert.Empty(l.listCard));
+    }
+
+    [Fact]
+    public void DeleteAndDisplacementChangeTheTopAndBottomCards()
+    {
+        Start();
+        Card top = Top(), bottom = Bottom();
+        int deletes = CardManager.DeleteNum;
+        Harness.Run("click Button_Displacement", "wait 0.6");
+        Assert.Same(bottom, Top());
+        Assert.Same(top, Bottom());
+        Assert.Equal(CardManager.theFirstCardPlace.position, bottom.transform.position);
+
+        Harness.Run("click Button_Delete", "wait 0.6");
+        Assert.True(bottom == null);
+        Assert.Same(top, Top());
+        Assert.NotSame(top, Bottom());
+        Assert.Equal(deletes - 1, CardManager.DeleteNum);
+    }
+
+    [Fact]
+    public void DrawingASpecialCardGivesTheTopCardASkillAfterItsAnimation()
+    {
+        Start();
+        Harness.Run("click Button_DrawSpextalCard");
+        Assert.False(Twenty48Data.SpecCanDrag);
+        Assert.Equal(CardType.Normal, Top().Info.Type);
+        Harness.Run("wait 0.7");
+
+        Assert.True(Twenty48Data.SpecCanDrag);
+        Assert.Equal(-1, CardManager.StarNum);
+        Assert.NotEqual(CardType.Normal, Top().Info.Type);
+    }
+}
