@@ -57,6 +57,6 @@ public class BoxCollisionComponent : BaseCollisionComponent
         Debug.Log("ｌｌｌｌｌｌｌｌｌｌｌｌｌｌｌｌｌｌｌｌｌｌｌｌ");
         if (!DetectionValid(collision.gameObject))
             return;
-        goCtrl.OnCollisionStay(collision);
+        goCtrl.OnCollisionExit(collision);
     }
 }

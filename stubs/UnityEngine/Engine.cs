@@ -82,6 +82,7 @@ namespace UnityEngine
                 Time.deltaTime = Time.fixedDeltaTime;
                 ForEachLive("FixedUpdate");
                 Physics2D.Step(Time.fixedDeltaTime);
+                Physics.Step();
             }
             Time.deltaTime = dt;
             RunStarts();
@@ -125,6 +126,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.Reset();
             PlayerPrefs.Unload();
             Physics2D.Reset();
+            Physics.Reset();
             DG.Tweening.DOTween.Reset();
         }
 
