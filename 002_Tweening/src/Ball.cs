@@ -184,7 +184,8 @@ public class Ball : MonoBehaviour
 
                 }
             }
-            else
+            // The turn ends when the last ball lands, which for a single ball is the first one too.
+            if (GamePlayer.Instance.FirstBall != null)
             {
                 if (!GamePlayer.Instance.IsFlying && !BallManager.Instance.IsPrismFlying)
                 {

@@ -185,6 +185,7 @@ public class RoundTests
         var saved = Harness.Blocks().Select(b => (b.name, Math.Round(b.transform.localPosition.x), b.GetComponentInParent<LineManager>().transform.localPosition.y, b.TextNow, b.InfoLine.TypeLine))
                            .OrderBy(b => b.Item3).ThenBy(b => b.Item2).ToList();
         float ballX = GamePlayer.Instance.FirstBall.transform.localPosition.x;
+        Assert.NotEqual(0, Math.Round(ballX));
 
         Harness.Restart();
         Harness.Run("wait 3");

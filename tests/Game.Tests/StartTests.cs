@@ -41,6 +41,17 @@ public class StartTests
     }
 
     [Fact]
+    public void RateGoesToTheStoreAndNoAdsToThePlatformWithoutAGrant()
+    {
+        Harness.BootToStartPage();
+        Assert.Contains("[Application] OpenURL https://play.google.com/store/apps/details?id=com.torvedor.SquareBlocks", Harness.Log("click Button_Praise"));
+        Harness.Run("click Button_NoAds", "wait 1");
+        Assert.Equal(0, Singleton<GamePlayerPrefsManager>.Instance.GetIntData("NotAds"));
+        Assert.NotNull(Harness.Find("Button_NoAds"));
+        Assert.Null(Harness.Find("Button_Rank"));
+    }
+
+    [Fact]
     public void SettingSwitchesPersistAcrossARestart()
     {
         Harness.BootToStartPage();
@@ -88,5 +99,23 @@ public class StartTests
         UIManager.Instance.ShowPage<Panel_Teaching_DrawCard>();
         Harness.Run("frames 1");
         Assert.Equal("1/2", Harness.Text("Text_NumberPages"));
+    }
+
+    [Fact]
+    public void TheRatingAndNoAdsPagesCloseFromTheirButtons()
+    {
+        Harness.BootToStartPage();
+        UIManager.Instance.ShowPage<UIGameEvaluate>();
+        Assert.Contains("[Application] OpenURL", Harness.Log("click Star/Button_Ok"));
+        Assert.Null(Harness.Find("UIGameEvaluate(Clone)"));
+
+        UIManager.Instance.ShowPage<UIGameNotAds>();
+        Harness.Run("click Panel_RequestNoAds(Clone)/Static_Image_Bg/Button_Close");
+        Assert.Null(Harness.Find("Panel_RequestNoAds(Clone)"));
+        Assert.Null(Harness.Find("Cn_Panel_Result1(Clone)"));
+        Twenty48Data.isOver = true;
+        UIManager.Instance.ShowPage<UIGameNotAds>();
+        Harness.Run("click Panel_RequestNoAds(Clone)/Static_Image_Bg/Button_Close");
+        Assert.NotNull(Harness.Find("Cn_Panel_Result1(Clone)"));
     }
 }

@@ -146,6 +146,26 @@ public class TurnTests
     }
 
     [Fact]
+    public void LongTurnsSpeedUpAndABumperLastsUntilTheTurnEnds()
+    {
+        Harness.Play();
+        BallManager.Instance.SpeedUpTime = 0.5f;
+        Harness.FireAt(new Vector3(-2, 5, 0));
+        Harness.Run("wait 0.6");
+        Assert.Equal(2, Time.timeScale);
+        BallManager.ReboundY = 0;
+        BallManager.Instance.DisturbBall();
+        GameObject bumper = BallManager.Instance.Rebound[0];
+        Assert.Equal("Rebound", bumper.tag);
+        Assert.Same(GameManager.BallParent.transform, bumper.transform.parent);
+        Harness.WaitForTurnEnd();
+
+        Assert.Equal(1, Time.timeScale);
+        Assert.Empty(BallManager.Instance.Rebound);
+        Assert.True(bumper == null);
+    }
+
+    [Fact]
     public void ATouchClosesTheCommentaryAndTheFingerPage()
     {
         Harness.BootToStartPage();
