@@ -19,7 +19,6 @@ namespace DG.Tweening
         public float position { get { return Math.Min(elapsed, duration); } }
         public bool IsComplete() { return completed; }
         public int CompletedLoops() { return completed ? 1 : 0; }
-        public void Kill() { active = false; }
 
         /// <summary>Advances by dt; true once finished.</summary>
         internal bool Advance(float dt)

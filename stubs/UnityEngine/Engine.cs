@@ -105,9 +105,6 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        /// <summary>Sends OnApplicationPause to every live script, as the phone does on leaving or returning.</summary>
-        public static void Pause(bool paused) { ForEachLive("OnApplicationPause", paused); }
-
         /// <summary>Drops the whole running world, as a restart of the program does.</summary>
         public static void Reset()
         {
@@ -138,13 +135,13 @@ namespace UnityEngine
 
         static bool IsLive(MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy; }
 
-        static void ForEachLive(string method, params object[] args)
+        static void ForEachLive(string method)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
                 if (!IsLive(mb)) continue;
                 if (!mb.started && method == "Update") { mb.started = true; Call(mb, "Start"); if (!IsLive(mb)) continue; }
-                Call(mb, method, args.Length == 0 ? null : args);
+                Call(mb, method);
             }
         }
 
@@ -380,7 +377,7 @@ namespace UnityEngine
 
         static GameObject CloneObject(GameObject source, Dictionary<Object, Object> map)
         {
-            GameObject copy = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+            GameObject copy = new GameObject(source.name) { tag = source.tag };
             copy.activeSelfValue = source.activeSelfValue;
             map[source] = copy;
             Transform st = source.transform, ct = copy.transform;

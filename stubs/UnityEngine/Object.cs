@@ -70,7 +70,6 @@ namespace UnityEngine
         internal bool isAsset;
         internal bool dontDestroy;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
 
         public GameObject() : this("New Game Object") { }
@@ -232,6 +231,5 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines) c.done = true;
             coroutines.Clear();
         }
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -69,7 +69,6 @@ namespace UnityEngine
             Vector3 local = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self)
         {
