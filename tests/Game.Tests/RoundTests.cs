@@ -169,6 +169,12 @@ public class RoundTests
         Assert.Equal(2, GameDataManager.reviveCount);
     }
 
+    static System.Collections.Generic.List<(string, double, float, int, LineType)> Board()
+    {
+        return Harness.Blocks().Select(b => (b.name, Math.Round(b.transform.localPosition.x), b.GetComponentInParent<LineManager>().transform.localPosition.y, b.TextNow, b.InfoLine.TypeLine))
+                      .OrderBy(b => b.Item3).ThenBy(b => b.Item2).ToList();
+    }
+
     [Fact]
     public void ARestartContinuesTheSavedBoardAndBalls()
     {
@@ -182,8 +188,7 @@ public class RoundTests
         Harness.Run("frames 1");
         BlockManager.Instance.ListBlockManager.ForEach(l => l.SaveGame());
         BlockManager.Instance.SaveGame();
-        var saved = Harness.Blocks().Select(b => (b.name, Math.Round(b.transform.localPosition.x), b.GetComponentInParent<LineManager>().transform.localPosition.y, b.TextNow, b.InfoLine.TypeLine))
-                           .OrderBy(b => b.Item3).ThenBy(b => b.Item2).ToList();
+        var saved = Board();
         float ballX = GamePlayer.Instance.FirstBall.transform.localPosition.x;
         Assert.NotEqual(0, Math.Round(ballX));
 
@@ -192,8 +197,7 @@ public class RoundTests
         Assert.Equal("4", Harness.Text("Text_GoldCoin"));
         Harness.Run("click Button_Start", "wait 2");
         Assert.Equal("2", Harness.Text("Text _Score"));
-        var loaded = Harness.Blocks().Select(b => (b.name, Math.Round(b.transform.localPosition.x), b.GetComponentInParent<LineManager>().transform.localPosition.y, b.TextNow, b.InfoLine.TypeLine))
-                            .OrderBy(b => b.Item3).ThenBy(b => b.Item2).ToList();
+        var loaded = Board();
         Assert.Equal(saved, loaded);
         Assert.Equal(2, GamePlayer.Instance.ListBall.Count);
         Assert.Equal(ballX, GamePlayer.Instance.FirstBall.transform.localPosition.x, 0);
