@@ -134,7 +134,6 @@ public class BallManager : MonoBehaviour
         BallCount = GameManager.BallCount;
         TheSpeceBallData.isShoot = true;
         TheSpeceBallData.isMoveFirst = true;
-        TextBallNum();
     }
 
     private Ball NewBall(Vector3 _localPos)
