@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 界面基类。The page object is made from PrefabPathName() when UIManager shows the page; the
-/// page itself lives on after its object is closed.
+/// 界面基类。The page object is made from PrefabPathName() when UIManager first shows the page;
+/// closing hides it, and the page and its object live on.
 /// </summary>
 public abstract class BaseUIPage
 {
@@ -37,20 +37,29 @@ public abstract class BaseUIPage
     protected virtual void OnDestroy() { }
 
     /// <summary>
-    /// Makes the page object under _parent on the first showing, then runs Start on every showing.
+    /// Makes the page object under _parent on the first showing and shows it again in front, with its
+    /// Enable animation, on a later one; Start runs on every showing.
     /// </summary>
     internal void Show(Transform _parent)
     {
         if (!isShown)
         {
-            gameobject = Object.Instantiate(Resources.Load<GameObject>(PrefabPathName()), _parent);
-            transform = gameobject.transform;
             isShown = true;
+            if (gameobject == null)
+            {
+                gameobject = Object.Instantiate(Resources.Load<GameObject>(PrefabPathName()), _parent);
+                transform = gameobject.transform;
+                Awake();
+            }
             if (type == UIPageType.BackGround)
             {
                 transform.SetAsFirstSibling();
             }
-            Awake();
+            else
+            {
+                transform.SetAsLastSibling();
+            }
+            gameobject.SetActive(true);
             UIPageAnimator animator = gameobject.GetComponent<UIPageAnimator>();
             if (animator != null)
             {
@@ -61,7 +70,7 @@ public abstract class BaseUIPage
     }
 
     /// <summary>
-    /// Hides the page and destroys its object, after the page's Disable animation when it has one.
+    /// Hides the page object and keeps it, after the page's Disable animation when it has one.
     /// </summary>
     internal void Close()
     {
@@ -71,17 +80,15 @@ public abstract class BaseUIPage
         }
         isShown = false;
         Hide();
-        OnDestroy();
         GameObject go = gameobject;
         UIPageAnimator animator = go.GetComponent<UIPageAnimator>();
         if (animator != null)
         {
-            animator.RunAnimation(UIEDAnimatorData.AniType.Disable, () => Object.Destroy(go));
+            animator.RunAnimation(UIEDAnimatorData.AniType.Disable, () => go.SetActive(isShown));
         }
         else
         {
             go.SetActive(false);
-            Object.Destroy(go);
         }
     }
 

@@ -34,14 +34,7 @@ public class UIManager : MonoBehaviour
     {
         foreach (BaseUIPage page in new List<BaseUIPage>(pageDic.Values))
         {
-            try
-            {
-                page.Update();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
+            page.Update();
         }
     }
 

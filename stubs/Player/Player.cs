@@ -86,7 +86,11 @@ public static class Player
     {
         Button button = Find(path)?.GetComponent<Button>();
         if (button == null || !button.enabled || !button.interactable) Console.WriteLine("click: no active button " + path);
-        else button.onClick.Invoke();
+        else
+        {
+            try { button.onClick.Invoke(); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
         Engine.Frame();
     }
 

@@ -54,7 +54,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static float fixedAccumulator;
 
-        /// <summary>Every exception a script threw in a callback, as the console shows them.</summary>
+        /// <summary>Every exception logged through Debug.LogException, as the console shows them: those a script threw in a callback among them.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
         public static IEnumerable<GameObject> Roots { get { return roots.Where(r => !r.destroyed).ToList(); } }
@@ -192,19 +192,13 @@ namespace UnityEngine
             if (m == null && args != null && args.Length == 1) m = FindMethod(mb.GetType(), name, 0);
             if (m == null) return;
             try { m.Invoke(mb, m.GetParameters().Length == 0 ? null : args); }
-            catch (TargetInvocationException e) { LogException(e.InnerException); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         internal static void Guard(Action action)
         {
             try { action(); }
-            catch (Exception e) { LogException(e); }
-        }
-
-        internal static void LogException(Exception e)
-        {
-            Exceptions.Add(e);
-            Debug.LogException(e);
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         internal static Transform FindActive(Transform t, string name)
@@ -238,7 +232,7 @@ namespace UnityEngine
             {
                 if (!c.routine.MoveNext()) { c.done = true; return; }
             }
-            catch (Exception e) { c.done = true; LogException(e); return; }
+            catch (Exception e) { c.done = true; Debug.LogException(e); return; }
             object y = c.routine.Current;
             c.waitFor = y;
             if (y is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;

@@ -13,6 +13,7 @@ namespace UnityEngine
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception e)
         {
+            Engine.Exceptions.Add(e);
             string where = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0].Trim();
             Console.WriteLine(e.GetType().FullName + ": " + e.Message + " " + where);
         }

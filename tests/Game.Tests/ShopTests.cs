@@ -34,6 +34,28 @@ public class ShopTests
     }
 
     [Fact]
+    public void AClosedShopIsKeptHiddenAndShowsAgainInFrontWithItsRowsAfterATurn()
+    {
+        Harness.BootToStartPage();
+        Harness.Run("click Button_Skin");
+        GameObject shop = Harness.Page<UIGameSkin>().gameobject;
+        Harness.Run("click Panel_Shop(Clone)/Button_Close", "click Button_Start", "wait 2", "touch down 540 1000", "touch up 540 1000", "wait 0.5");
+        Assert.False(shop.activeSelf);
+        Harness.FireAt(Harness.Blocks().First().transform.position);
+        Harness.WaitForTurnEnd();
+        Assert.Equal(2, BlockManager.LineNum);
+        Assert.Empty(Engine.Exceptions);
+
+        Harness.Run("click Button_Pause", "click Button_Home", "wait 0.5");
+        Assert.Contains("[Android] OpenNum", Harness.Log("click Button_Skin"));
+        Assert.Same(shop, Harness.Page<UIGameSkin>().gameobject);
+        Assert.True(shop.activeInHierarchy);
+        Assert.Equal(shop.transform.parent.childCount - 1, shop.transform.GetSiblingIndex());
+        Assert.Equal(5, Harness.Find("ShopScrollView/Content").transform.childCount);
+        Assert.Matches(@"^(9|10):\d\d$", Row("ShopScrollView/Content", 0).Find("Text_Time").GetComponent<Text>().text);
+    }
+
+    [Fact]
     public void APaidPackGoesToThePlatformAndGrantsNothing()
     {
         Harness.BootToStartPage();
