@@ -174,7 +174,8 @@ public class Ball : MonoBehaviour
                 this.IsPrismFlying = false;
             }
 
-            if (GamePlayer.Instance.PointPos == Vector3.zero && collision.transform.tag == "DownBackground")
+            // The last ball down becomes the first ball when every ball ended in a black hole.
+            if (GamePlayer.Instance.PointPos == Vector3.zero && (collision.transform.tag == "DownBackground" || !GamePlayer.Instance.IsFlying))
             {
                 if (GamePlayer.Instance.FirstBall == null && this.InfoBall.TypeBall == BallType.Normal)
                 {

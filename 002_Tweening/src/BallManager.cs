@@ -134,6 +134,9 @@ public class BallManager : MonoBehaviour
         BallCount = GameManager.BallCount;
         TheSpeceBallData.isShoot = true;
         TheSpeceBallData.isMoveFirst = true;
+        // A turn cut short by home, reset or replay is over: it bears no row and moves none.
+        TheSpeceBallData.isBorn = false;
+        TheSpeceBallData.isMoveBlock = false;
     }
 
     private Ball NewBall(Vector3 _localPos)
@@ -172,11 +175,14 @@ public class BallManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A gathered pickup becomes a real ball at the first ball.
+    /// A gathered pickup becomes a real ball at the first ball, or where the first ball stood when a
+    /// shot fired meanwhile has taken it.
     /// </summary>
     public void BornCloneBall()
     {
-        Ball ball = NewBall(GamePlayer.Instance.FirstBall.transform.localPosition);
+        Ball first = GamePlayer.Instance.FirstBall;
+        float x = first != null ? first.transform.localPosition.x : Singleton<GamePlayerPrefsManager>.Instance.GetFloatData(GamePlayerPrefsManager.PlayerBallPostationX);
+        Ball ball = NewBall(new Vector3(x, TheSpeceBallData.BallYPosition, 0));
         ball.IsMoveFirstBall = true;
     }
 }

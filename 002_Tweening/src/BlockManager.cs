@@ -124,15 +124,20 @@ public class BlockManager : MonoBehaviour
         LineNum = Singleton<GamePlayerPrefsManager>.Instance.GetIntData(GamePlayerPrefsManager.PlayerLineNum);
         string[] colors = { "Green", "Blue", "Pink", "Yellow", "Red" };
         string[] tags = { TagManager.G, TagManager.B, TagManager.P, TagManager.Y, TagManager.R };
-        foreach (List<List<int>> cells in Singleton<GamePlayerPrefsManager>.Instance.GetGameInfo())
+        List<List<List<int>>> rows = Singleton<GamePlayerPrefsManager>.Instance.GetGameInfo();
+        // A save made as a turn ends holds the rows from before their step down: the row born then
+        // and the one below it both stand at TopY, and every older row goes one step further down.
+        bool beforeStep = rows.FindAll(r => r.Count > 0 && r[0][6] >= TopY).Count > 1;
+        for (int i = 0; i < rows.Count; i++)
         {
+            List<List<int>> cells = rows[i];
             if (cells.Count == 0)
             {
                 continue;
             }
             // Rows stand on a grid one YLineOffset apart below TopY; a row saved during its step down
             // is put where that step ends.
-            int steps = Mathf.CeilToInt((TopY - cells[0][6]) / TheSpeceBallData.YLineOffset);
+            int steps = Mathf.CeilToInt((TopY - cells[0][6]) / TheSpeceBallData.YLineOffset) + (beforeStep && i < rows.Count - 1 ? 1 : 0);
             LineManager line = NewLine(TopY - steps * TheSpeceBallData.YLineOffset);
             foreach (List<int> cell in cells)
             {

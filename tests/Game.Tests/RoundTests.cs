@@ -38,15 +38,16 @@ public class RoundTests
         Harness.Play();
         Harness.FireAt(new Vector3(0, 5, 0));
         Harness.WaitForTurnEnd();
-        int rows = BlockManager.Instance.ListBlockManager.Count;
-        Harness.Run("click Button_Pause", "click Button_Home", "wait 0.5");
+        var board = Board();
+        Harness.FireAt(new Vector3(0, 5, 0));
+        Harness.Run("wait 0.3", "click Button_Pause", "click Button_Home", "wait 0.5");
         Assert.NotNull(Harness.Find("Cn_Panel_GameStart(Clone)"));
         Assert.Null(Harness.Find("Cn_Panel_GameRun1(Clone)"));
         Assert.Equal(1, Prefs("HaveGame"));
 
         Harness.Run("click Button_Start", "wait 2", "wait 1.2");
         Assert.Equal("2", Harness.Text("Text _Score"));
-        Assert.Equal(rows, BlockManager.Instance.ListBlockManager.Count);
+        Assert.Equal(board.Select(b => b.Item3), Board().Select(b => b.Item3));
         Assert.Single(GamePlayer.Instance.ListBall);
         Harness.FireAt(new Vector3(0, 5, 0));
         Assert.True(GamePlayer.Instance.IsFlying);
@@ -63,11 +64,14 @@ public class RoundTests
         Harness.Run("click Static_Image_Bg/Button_Close");
         Assert.NotNull(Harness.Find("Cn_Panel_GamePause(Clone)"));
 
-        Harness.Run("click Button_Reset", "click Static_Image_Bg/Button_Ok", "frames 2");
+        Harness.Run("click Button_Continue", "wait 1.1");
+        Harness.FireAt(new Vector3(0, 5, 0));
+        Harness.Run("wait 0.3", "click Button_Pause", "click Button_Reset", "click Static_Image_Bg/Button_Ok", "wait 1");
         Assert.Null(Harness.Find("Panel_RequestReset(Clone)"));
         Assert.Equal(1, BlockManager.LineNum);
         Assert.Single(BlockManager.Instance.ListBlockManager);
         Assert.Single(GamePlayer.Instance.ListBall);
+        Assert.Equal("x1", Harness.Text("Text_BallNum"));
         Assert.Equal(1, Prefs(GamePlayerPrefsManager.PlayerBallNum));
         Harness.FireAt(new Vector3(0, 5, 0));
         Assert.True(GamePlayer.Instance.IsFlying);
@@ -201,6 +205,27 @@ public class RoundTests
         Assert.Equal(saved, loaded);
         Assert.Equal(2, GamePlayer.Instance.ListBall.Count);
         Assert.Equal(ballX, GamePlayer.Instance.FirstBall.transform.localPosition.x, 0);
+    }
+
+    [Fact]
+    public void PlayedRowsStandWhereTheyStoodAfterARestartAndAnother()
+    {
+        Harness.Play();
+        for (int i = 0; i < 3; i++)
+        {
+            Harness.FireAt(new Vector3(0, 5, 0));
+            Harness.WaitForTurnEnd();
+        }
+        var played = Board();
+        Assert.Equal(4, played.Select(b => b.Item3).Distinct().Count());
+
+        for (int i = 0; i < 2; i++)
+        {
+            Harness.Restart();
+            Harness.Run("wait 3", "click Button_Start", "wait 2");
+            Assert.Equal(played, Board());
+            Assert.Equal("4", Harness.Text("Text _Score"));
+        }
     }
 
     [Fact]

@@ -26,13 +26,17 @@ public class TurnTests
     }
 
     [Fact]
-    public void ASupplyBallRaisesTheBallCount()
+    public void ASupplyBallRaisesTheBallCountEvenWhenTheNextShotFiresBeforeItGathers()
     {
         Harness.Play();
         BlockNumAndType supply = Harness.Blocks().First(b => b.InfoLine.TypeLine == LineType.Suppy);
         Harness.FireAt(supply.transform.position);
+        for (int i = 0; i < 900 && GamePlayer.Instance.IsFlying; i++) Harness.Run("frames 1");
+        Assert.NotNull(Harness.Find("BallParent/BallClone(Clone)"));
+        Harness.FireAt(new Vector3(0, 5, 0));
         Harness.WaitForTurnEnd();
 
+        Assert.Empty(Engine.Exceptions);
         Assert.True(supply == null);
         Assert.Equal(2, GameManager.BallCount);
         Assert.Equal(2, GamePlayer.Instance.ListBall.Count);
@@ -98,6 +102,25 @@ public class TurnTests
         Assert.Equal(3, GameManager.BallCount);
         Assert.Equal(3, GamePlayer.Instance.ListBall.Count);
         Assert.Equal(3, Singleton<GamePlayerPrefsManager>.Instance.GetIntData(GamePlayerPrefsManager.PlayerBallNum));
+    }
+
+    [Fact]
+    public void ATurnWhoseOnlyBallEndsInABlackHoleEndsAndTheNextShotFires()
+    {
+        Harness.Play();
+        BlockNumAndType hole = Harness.Blocks().First(b => b.InfoLine.TypeLine == LineType.Block);
+        hole.SetTypeBlackHole();
+        hole.TextNow = 9;
+        Harness.FireAt(hole.transform.position);
+        Harness.WaitForTurnEnd();
+
+        Assert.Equal(8, hole.TextNow);
+        Assert.Equal(2, BlockManager.LineNum);
+        Assert.Same(GamePlayer.Instance.ListBall.Single(), GamePlayer.Instance.FirstBall);
+        Assert.Equal("x1", Harness.Text("Text_BallNum"));
+        Harness.FireAt(new Vector3(0, 5, 0));
+        Assert.True(GamePlayer.Instance.IsFlying);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
