@@ -86,11 +86,7 @@ public static class Player
     {
         Button button = Find(path)?.GetComponent<Button>();
         if (button == null || !button.enabled || !button.interactable) Console.WriteLine("click: no active button " + path);
-        else
-        {
-            try { button.onClick.Invoke(); }
-            catch (Exception e) { Debug.LogException(e); }
-        }
+        else Engine.Guard(button.onClick.Invoke);
         Engine.Frame();
     }
 

@@ -195,7 +195,8 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        internal static void Guard(Action action)
+        /// <summary>Runs an action as the engine runs a script's callback: an exception is logged and play goes on.</summary>
+        public static void Guard(Action action)
         {
             try { action(); }
             catch (Exception e) { Debug.LogException(e); }
