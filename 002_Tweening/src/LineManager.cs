@@ -136,14 +136,9 @@ public class LineManager : MonoBehaviour
                 isBornBoss = true;
                 
             }
-            else
+            // On boss rows, a draw on the last remaining entry places nothing.
+            else if (playerDef.IsBornBoss != 1 || ListSuppy.Count - 1 > P)
             {
-                // On boss rows, a draw on the last remaining entry places nothing.
-                if (playerDef.IsBornBoss == 1 && ListSuppy.Count - 1 <= P)
-                {
-                    continue;
-                }
-                
                 GameObject block = GameObjectPool.Get(BlockHelper.GetPrefabName(BlockName()), this.gameObject);
                 block.transform.localPosition = new Vector3(ThePosObj.localPosition.x + TheSpeceBallData.XBlockOffset * a, ThePosObj.localPosition.y,0);
                 BlockNumAndType block1 = block.transform.GetComponent<BlockNumAndType>();

@@ -169,6 +169,23 @@ public class TurnTests
     }
 
     [Fact]
+    public void EveryBossRowIsBornWithNumbersASupplyAndItsSave()
+    {
+        Harness.Play();
+        for (int i = 0; i < 20; i++)
+        {
+            BlockManager.LineNum = 9;
+            BlockManager.Instance.BornBlock();
+            Harness.Run("frames 1");
+            LineManager row = BlockManager.Instance.ListBlockManager.Last();
+            Assert.All(row.ListBlock.Where(b => b.InfoLine.TypeLine == LineType.Block), b => Assert.True(b.TextNow > 0));
+            Assert.Contains(row.ListBlock, b => b.InfoLine.TypeLine == LineType.Suppy);
+            Assert.Equal(row.ListBlock.Count, row.ContinueX.Count);
+        }
+        Assert.Contains(Harness.Blocks(), b => b.InfoBlock.TypeBlock == BlockType.Double);
+    }
+
+    [Fact]
     public void LongTurnsSpeedUpAndABumperLastsUntilTheTurnEnds()
     {
         Harness.Play();
