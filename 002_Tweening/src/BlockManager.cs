@@ -19,6 +19,10 @@ public class BlockManager : MonoBehaviour
     /// Where a new row is born, in this object's space.
     /// </summary>
     public float TopY = 640;
+    /// <summary>
+    /// Where a row's blocks meet the bottom line, in this object's space.
+    /// </summary>
+    public float DeathY = -616;
     public int isSuppyNumRepet;
     public List<GameObject> ListReciveEffect = new List<GameObject>();
 
@@ -29,13 +33,13 @@ public class BlockManager : MonoBehaviour
 
     void Start()
     {
-        if (Singleton<GamePlayerPrefsManager>.Instance.GetData(GamePlayerPrefsManager.PlayerColorList) != null)
+        if (Singleton<GamePlayerPrefsManager>.Instance.GetData(GamePlayerPrefsManager.PlayerColorList) == null || !LoadGame())
         {
-            LoadGame();
-        }
-        else
-        {
+            // A new game, as the result page's replay starts one: one ball and every revive.
             Reset(ListBlockManager.Count);
+            TheSpeceBallData.isReset = true;
+            GameDataManager.reviveCount = TheSpeceBallData.Revive_Count;
+            Singleton<GamePlayerPrefsManager>.Instance.SaveData(GamePlayerPrefsManager.PlayerReiveCount, GameDataManager.reviveCount);
         }
     }
 
@@ -73,13 +77,18 @@ public class BlockManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Revive: the _num lowest rows break, the revive page closes and one revive is used up.
+    /// Revive: the _num lowest rows that hold blocks break, with the emptied rows below them; the
+    /// revive page closes and one revive is used up.
     /// </summary>
     public void Recive(int _num)
     {
-        for (int i = 0; i < _num && ListBlockManager.Count > 0; i++)
+        for (int i = 0; i < _num && ListBlockManager.Count > 0;)
         {
             LineManager line = ListBlockManager[0];
+            if (line.ListBlock.Exists(block => block != null && block.InfoLine.TypeLine == LineType.Block))
+            {
+                i++;
+            }
             foreach (BlockNumAndType block in line.ListBlock)
             {
                 if (block == null)
@@ -117,9 +126,9 @@ public class BlockManager : MonoBehaviour
 
     /// <summary>
     /// Rebuilds the saved board: each cell is colour, sum, x, block type, line type, shown number
-    /// and y, in SaveGameInfo's order.
+    /// and y, in SaveGameInfo's order. A game that died is not rebuilt: false.
     /// </summary>
-    private void LoadGame()
+    private bool LoadGame()
     {
         LineNum = Singleton<GamePlayerPrefsManager>.Instance.GetIntData(GamePlayerPrefsManager.PlayerLineNum);
         string[] colors = { "Green", "Blue", "Pink", "Yellow", "Red" };
@@ -128,6 +137,23 @@ public class BlockManager : MonoBehaviour
         // A save made as a turn ends holds the rows from before their step down: the row born then
         // and the one below it both stand at TopY, and every older row goes one step further down.
         bool beforeStep = rows.FindAll(r => r.Count > 0 && r[0][6] >= TopY).Count > 1;
+        float[] ys = new float[rows.Count];
+        for (int i = 0; i < rows.Count; i++)
+        {
+            if (rows[i].Count == 0)
+            {
+                continue;
+            }
+            // Rows stand on a grid one YLineOffset apart below TopY; a row saved during its step down
+            // is put where that step ends.
+            int steps = Mathf.CeilToInt((TopY - rows[i][0][6]) / TheSpeceBallData.YLineOffset) + (beforeStep && i < rows.Count - 1 ? 1 : 0);
+            ys[i] = TopY - steps * TheSpeceBallData.YLineOffset;
+            // In live play blocks (a prism aside) reach the bottom line only when the game dies.
+            if (ys[i] <= DeathY && rows[i].Exists(cell => cell[4] == 0 && cell[3] != 3))
+            {
+                return false;
+            }
+        }
         for (int i = 0; i < rows.Count; i++)
         {
             List<List<int>> cells = rows[i];
@@ -135,10 +161,7 @@ public class BlockManager : MonoBehaviour
             {
                 continue;
             }
-            // Rows stand on a grid one YLineOffset apart below TopY; a row saved during its step down
-            // is put where that step ends.
-            int steps = Mathf.CeilToInt((TopY - cells[0][6]) / TheSpeceBallData.YLineOffset) + (beforeStep && i < rows.Count - 1 ? 1 : 0);
-            LineManager line = NewLine(TopY - steps * TheSpeceBallData.YLineOffset);
+            LineManager line = NewLine(ys[i]);
             foreach (List<int> cell in cells)
             {
                 int color = cell[0], typeBlock = cell[3], typeLine = cell[4];
@@ -189,5 +212,6 @@ public class BlockManager : MonoBehaviour
             }
             line.SaveGame();
         }
+        return true;
     }
 }

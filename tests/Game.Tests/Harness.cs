@@ -70,12 +70,23 @@ public static class Harness
     }
 
     /// <summary>Puts the lowest row just above the bottom line and lets it take its step down onto it.</summary>
-    public static void SinkLowestRow()
+    public static void SinkLowestRow() { SinkRow(BlockManager.Instance.ListBlockManager[0]); }
+
+    public static void SinkRow(LineManager row)
+    {
+        row.transform.localPosition = new Vector3(0, -500, 0);
+        row.Remove();
+        Run("wait 1.2");
+    }
+
+    /// <summary>Plays a turn after which the lowest row, its blocks out of reach of a few hits, steps onto the bottom line.</summary>
+    public static void DieInATurn()
     {
         LineManager lowest = BlockManager.Instance.ListBlockManager[0];
-        lowest.transform.localPosition = new Vector3(0, -500, 0);
-        lowest.Remove();
-        Run("wait 1.2");
+        lowest.transform.localPosition = new Vector3(0, BlockManager.Instance.DeathY + TheSpeceBallData.YLineOffset, 0);
+        lowest.ListBlock.ForEach(b => b.TextNow = 99);
+        FireAt(new Vector3(0, 5, 0));
+        WaitForTurnEnd();
     }
 
     public static System.Collections.Generic.List<BlockNumAndType> Blocks()

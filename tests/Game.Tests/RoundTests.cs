@@ -78,17 +78,30 @@ public class RoundTests
     }
 
     [Fact]
-    public void AGoldReviveOfTheFirstTierClearsTheLowestRowsAndPlayGoesOn()
+    public void AGoldReviveOfTheFirstTierClearsTheLowestRowsThatHoldBlocksAndPlayGoesOn()
     {
         Harness.Play();
         GameDataManager.PlayerGoldNum = 25;
-        Harness.SinkLowestRow();
+        LineManager emptied = BlockManager.Instance.ListBlockManager[0];
+        foreach (BlockNumAndType block in emptied.ListBlock.FindAll(b => b.InfoLine.TypeLine == LineType.Block))
+        {
+            emptied.ListBlock.Remove(block);
+            UnityEngine.Object.Destroy(block.gameObject);
+        }
+        for (int i = 0; i < 4; i++)
+        {
+            BlockManager.LineNum = 1;
+            BlockManager.Instance.BornBlock();
+            Harness.Run("frames 1");
+        }
+        LineManager top = BlockManager.Instance.ListBlockManager[4];
+        Harness.SinkRow(BlockManager.Instance.ListBlockManager[1]);
         Assert.NotNull(Harness.Find("FirstRevive/Button_GoldRevive"));
         Assert.Null(Harness.Find("SecondRevive/Button_GoldRevive"));
         Harness.Run("click FirstRevive/Button_GoldRevive", "frames 1");
 
         Assert.Null(Harness.Find("Cn_Panel_Resurrection(Clone)"));
-        Assert.Empty(BlockManager.Instance.ListBlockManager);
+        Assert.Same(top, BlockManager.Instance.ListBlockManager.Single());
         Assert.Equal(5, Prefs(GamePlayerPrefsManager.PlayerGoldNum));
         Assert.Equal(1, Prefs(GamePlayerPrefsManager.PlayerReiveCount));
         Harness.Run("wait 1.1");
@@ -180,7 +193,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void ARestartContinuesTheSavedBoardAndBalls()
+    public void ARestartContinuesTheSavedBoardAndBallsButNotAGameThatDied()
     {
         Harness.Play();
         BlockNumAndType supply = Harness.Blocks().First(b => b.InfoLine.TypeLine == LineType.Suppy);
@@ -205,6 +218,35 @@ public class RoundTests
         Assert.Equal(saved, loaded);
         Assert.Equal(2, GamePlayer.Instance.ListBall.Count);
         Assert.Equal(ballX, GamePlayer.Instance.FirstBall.transform.localPosition.x, 0);
+
+        Harness.Run("touch down 540 1000", "touch up 540 1000", "wait 0.5");
+        GameDataManager.reviveCount = 1;
+        Harness.DieInATurn();
+        Assert.NotNull(Harness.Find("Cn_Panel_Resurrection(Clone)"));
+
+        Harness.Restart();
+        Harness.Run("wait 3");
+        Assert.NotNull(Harness.Find("Cn_Panel_GameStart(Clone)"));
+        Assert.Null(Harness.Find("Cn_Panel_Result1(Clone)"));
+        Assert.Empty(Engine.Exceptions);
+        Harness.Run("click Button_Start", "wait 2", "touch down 540 1000", "touch up 540 1000", "wait 0.5");
+        Assert.Equal("1", Harness.Text("Text _Score"));
+        Assert.Single(BlockManager.Instance.ListBlockManager);
+        Assert.Equal("x1", Harness.Text("Text_BallNum"));
+        Assert.Equal(2, Prefs(GamePlayerPrefsManager.PlayerReiveCount));
+        Harness.FireAt(new Vector3(0, 5, 0));
+        Assert.True(GamePlayer.Instance.IsFlying);
+
+        Harness.WaitForTurnEnd();
+        Harness.DieInATurn();
+        Harness.Run("click Static_Image_Bg/Button_Close", "frames 1");
+        Assert.NotNull(Harness.Find("Cn_Panel_Result1(Clone)"));
+        Harness.Restart();
+        Harness.Run("wait 3");
+        Assert.Null(Harness.Find("Cn_Panel_Result1(Clone)"));
+        Assert.Empty(Engine.Exceptions);
+        Harness.Run("click Button_Start", "wait 2");
+        Assert.Equal("1", Harness.Text("Text _Score"));
     }
 
     [Fact]
