@@ -134,19 +134,26 @@ public class BlockManager : MonoBehaviour
         string[] colors = { "Green", "Blue", "Pink", "Yellow", "Red" };
         string[] tags = { TagManager.G, TagManager.B, TagManager.P, TagManager.Y, TagManager.R };
         List<List<List<int>>> rows = Singleton<GamePlayerPrefsManager>.Instance.GetGameInfo();
-        // A save made as a turn ends holds the rows from before their step down: the row born then
-        // and the one below it both stand at TopY, and every older row goes one step further down.
-        bool beforeStep = rows.FindAll(r => r.Count > 0 && r[0][6] >= TopY).Count > 1;
+        // A live save keeps every row, an emptied one as [], so once the rows have stepped down the
+        // row j places from the end stands at TopY - j * YLineOffset. A save in which an older row
+        // stands higher was made as the new row was born, before or during the older rows' step.
+        bool beforeStep = false;
+        for (int i = 0; i < rows.Count - 1; i++)
+        {
+            beforeStep |= rows[i].Count > 0 && rows[i][0][6] > TopY - (rows.Count - 1 - i) * TheSpeceBallData.YLineOffset;
+        }
         float[] ys = new float[rows.Count];
         for (int i = 0; i < rows.Count; i++)
         {
             if (rows[i].Count == 0)
             {
+                ys[i] = TopY - (rows.Count - 1 - i) * TheSpeceBallData.YLineOffset;
                 continue;
             }
-            // Rows stand on a grid one YLineOffset apart below TopY; a row saved during its step down
-            // is put where that step ends.
-            int steps = Mathf.CeilToInt((TopY - rows[i][0][6]) / TheSpeceBallData.YLineOffset) + (beforeStep && i < rows.Count - 1 ? 1 : 0);
+            // Rows stand on a grid one YLineOffset apart below TopY; each older row of a save made
+            // before or during the step is put where that step ends.
+            float fromTop = (TopY - rows[i][0][6]) / TheSpeceBallData.YLineOffset;
+            int steps = beforeStep && i < rows.Count - 1 ? (int)fromTop + 1 : Mathf.CeilToInt(fromTop);
             ys[i] = TopY - steps * TheSpeceBallData.YLineOffset;
             // In live play blocks (a prism aside) reach the bottom line only when the game dies.
             if (ys[i] <= DeathY && rows[i].Exists(cell => cell[4] == 0 && cell[3] != 3))
@@ -157,14 +164,16 @@ public class BlockManager : MonoBehaviour
         for (int i = 0; i < rows.Count; i++)
         {
             List<List<int>> cells = rows[i];
-            if (cells.Count == 0)
-            {
-                continue;
-            }
+            // An emptied row comes back as an empty line, so every row keeps its place.
             LineManager line = NewLine(ys[i]);
             foreach (List<int> cell in cells)
             {
                 int color = cell[0], typeBlock = cell[3], typeLine = cell[4];
+                // A supply or coin that stepped below the bottom line was removed there in play.
+                if (typeLine != 0 && ys[i] < DeathY)
+                {
+                    continue;
+                }
                 string prefab = typeLine == 1 ? "Prefabs/Suppy" : typeLine == 2 ? "Prefabs/Gold"
                     : typeBlock == 3 ? BlockHelper.GetPrefabName("prism")
                     : typeBlock == 5 ? BlockHelper.GetPrefabName(colors[color] + "Boss")

@@ -173,6 +173,8 @@ public class GamePlayerPrefsManager : Singleton<GamePlayerPrefsManager>
         for (int i = 0; i < _LineManager.Count; i++)
         {
             jsonData[PlayerColorList].Add(new JsonData());
+            // An array, so that a row emptied in play is written as [] and keeps its place.
+            jsonData[PlayerColorList][i].SetJsonType(JsonType.Array);
 
             // ContinueColor sets the count, so every other Continue list must be at least as long.
             for (int j = 0; j < _LineManager[i].ContinueColor.Count; j++)

@@ -252,21 +252,26 @@ public class RoundTests
     [Fact]
     public void PlayedRowsStandWhereTheyStoodAfterARestartAndAnother()
     {
-        Harness.Play();
-        for (int i = 0; i < 3; i++)
+        // A supply on the bottom line, a "5" low on the left and, as the top row, a lone "1" straight
+        // above the ball: the first straight shot empties the top row and the supply steps off.
+        Harness.BootToStartPage();
+        LitJson.JsonData save = LitJson.JsonMapper.ToObject(PlayerPrefs.GetString("SaveData"));
+        save[GamePlayerPrefsManager.PlayerLineNum] = 2;
+        save[GamePlayerPrefsManager.PlayerColorList] = LitJson.JsonMapper.ToObject("[[[6,0,155,6,1,0,-616]],[[0,5,-465,0,0,5,483]],[[1,1,0,0,0,1,640]]]");
+        PlayerPrefs.SetString("SaveData", save.ToJson());
+        Harness.Restart();
+        Harness.Run("wait 3", "click Button_Start", "wait 2", "touch down 540 1000", "touch up 540 1000", "wait 0.5");
+        for (int turn = 1; turn <= 2; turn++)
         {
             Harness.FireAt(new Vector3(0, 5, 0));
             Harness.WaitForTurnEnd();
-        }
-        var played = Board();
-        Assert.Equal(4, played.Select(b => b.Item3).Distinct().Count());
-
-        for (int i = 0; i < 2; i++)
-        {
+            var played = Board();
+            Assert.Equal(483 - TheSpeceBallData.YLineOffset * turn, played.First(b => b.Item2 == -465).Item3);
             Harness.Restart();
             Harness.Run("wait 3", "click Button_Start", "wait 2");
             Assert.Equal(played, Board());
-            Assert.Equal("4", Harness.Text("Text _Score"));
+            Assert.Equal((turn + 2).ToString(), Harness.Text("Text _Score"));
+            Harness.Run("touch down 540 1000", "touch up 540 1000", "wait 0.5");
         }
     }
 
