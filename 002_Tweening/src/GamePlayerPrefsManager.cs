@@ -169,11 +169,13 @@ public class GamePlayerPrefsManager : Singleton<GamePlayerPrefsManager>
     /// </summary>
     public void SaveGameInfo(List<LineManager> _LineManager)
     {
+        // Arrays, so that a board that a revive cleared, and a row emptied in play, are written as []
+        // and every row keeps its place.
         jsonData[PlayerColorList] = new JsonData();
+        jsonData[PlayerColorList].SetJsonType(JsonType.Array);
         for (int i = 0; i < _LineManager.Count; i++)
         {
             jsonData[PlayerColorList].Add(new JsonData());
-            // An array, so that a row emptied in play is written as [] and keeps its place.
             jsonData[PlayerColorList][i].SetJsonType(JsonType.Array);
 
             // ContinueColor sets the count, so every other Continue list must be at least as long.

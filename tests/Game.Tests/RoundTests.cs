@@ -129,6 +129,11 @@ public class RoundTests
         Assert.Equal(0, GameDataManager.PlayerGoldNum);
         Assert.Equal(0, GameDataManager.reviveCount);
         Assert.Empty(BlockManager.Instance.ListBlockManager);
+
+        Harness.Restart();
+        Harness.Run("wait 3", "click Button_Start", "wait 2");
+        Assert.Empty(Engine.Exceptions);
+        Assert.Empty(BlockManager.Instance.ListBlockManager);
     }
 
     [Fact]
