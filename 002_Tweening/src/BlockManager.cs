@@ -137,17 +137,18 @@ public class BlockManager : MonoBehaviour
         // A live save keeps every row, an emptied one as [], so once the rows have stepped down the
         // row j places from the end stands at TopY - j * YLineOffset. A save in which an older row
         // stands higher was made as the new row was born, before or during the older rows' step.
+        float Place(int i) => TopY - (rows.Count - 1 - i) * TheSpeceBallData.YLineOffset;
         bool beforeStep = false;
         for (int i = 0; i < rows.Count - 1; i++)
         {
-            beforeStep |= rows[i].Count > 0 && rows[i][0][6] > TopY - (rows.Count - 1 - i) * TheSpeceBallData.YLineOffset;
+            beforeStep |= rows[i].Count > 0 && rows[i][0][6] > Place(i);
         }
         float[] ys = new float[rows.Count];
         for (int i = 0; i < rows.Count; i++)
         {
             if (rows[i].Count == 0)
             {
-                ys[i] = TopY - (rows.Count - 1 - i) * TheSpeceBallData.YLineOffset;
+                ys[i] = Place(i);
                 continue;
             }
             // Rows stand on a grid one YLineOffset apart below TopY; each older row of a save made
