@@ -257,6 +257,8 @@ public class Ball : MonoBehaviour
                                 Destroy(BlockManager.Instance.ListBlockManager[i].ListBlock[j].gameObject);
 
                                 BlockManager.Instance.ListBlockManager[i].ListBlock.Remove(BlockManager.Instance.ListBlockManager[i].ListBlock[j]);
+                                // The next block now stands at j, so it is looked at next.
+                                j--;
                                 BlockManager.Instance.ListBlockManager[i].isPrismTrigger = false;
                             }
 

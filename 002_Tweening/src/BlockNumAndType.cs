@@ -60,7 +60,7 @@ public class BlockNumAndType : MonoBehaviour {
     {
         // The hit count scales with the current line number: line 5 with Num 2 gives 10 hits.
         TextNow = BlockManager.LineNum * Num;
-        TextSum = TextNow;
+        TextSum = TextReduce = TextNow;
         txtContent.text = TextNow.ToString();
         isSetAdvance = true;
         InfoBlock.TypeBlock = BlockType.Advance;
@@ -95,9 +95,9 @@ public class BlockNumAndType : MonoBehaviour {
         PlayerDef def = PlayerDefs.Instance.GetPlayerDefByLevel(BlockManager.LineNum);
 
         // Same scaling as the other setters. TextSum keeps the starting value that the health bar
-        // divides by.
+        // divides by, and the bar starts full.
         TextNow = BlockManager.LineNum * Num;
-        TextSum = TextNow;
+        TextSum = TextReduce = TextNow;
         txtContent.text = TextNow.ToString();
     }
     /// <summary>
@@ -118,7 +118,7 @@ public class BlockNumAndType : MonoBehaviour {
     public void SetDoubleText(int Num)
     {
         TextNow = BlockManager.LineNum * Num;
-        TextSum = TextNow;
+        TextSum = TextReduce = TextNow;
         txtContent.text = TextNow.ToString();
         isSetAdvance = true;
         InfoBlock.TypeBlock = BlockType.Double;
@@ -141,10 +141,10 @@ public class BlockNumAndType : MonoBehaviour {
 
             block1.InfoLine.TypeLine = LineType.Block;
             manager.ListBlock.Add(block1);
-            // Each child gets a quarter of the parent's starting hit count, truncated: a sum of 10
-            // gives two blocks of 2. A sum below 4 gives children with 0 hits.
-            block1.TextNow = (int)(TextSum / 4);
-            block1.TextSum = block1.TextNow;
+            // Each child gets a quarter of the split block's starting hit count, truncated: a sum
+            // of 10 gives two blocks of 2. A sum below 4 gives children with 0 hits.
+            block1.TextNow = (int)(block.TextSum / 4);
+            block1.TextSum = block1.TextReduce = block1.TextNow;
             block1.txtContent.text = block1.TextNow.ToString();
         }
 
@@ -244,9 +244,10 @@ public class BlockNumAndType : MonoBehaviour {
         ChangeIcon("BlockHole");
         InfoBlock.TypeBlock = BlockType.BlackHole;
         tag = "Black";
-        // Integer division: with 10 balls the black hole needs 3 hits. TextSum is left as it was.
+        // Integer division: with 10 balls the black hole needs 3 hits, and the bar starts full.
         TextNow = GameManager.BallCount / 3;
-        // The count text is moved to the vertical center. TextSum is not set here.
+        TextSum = TextReduce = TextNow;
+        // The count text is moved to the vertical center.
         this.txtContent.transform.localPosition = new Vector3(this.txtContent.transform.localPosition.x, 0, 0);
         this.txtContent.text = TextNow.ToString();
         isBlackHole = true;
@@ -276,7 +277,7 @@ public class BlockNumAndType : MonoBehaviour {
         InfoBlock.TypeBlock = BlockType.Boom;
 
         TextNow = BlockManager.LineNum * Num;
-        TextSum = TextNow;
+        TextSum = TextReduce = TextNow;
         // The count text is moved to the vertical center, so it sits over the bomb icon.
         this.txtContent.transform.localPosition = new Vector3(this.txtContent.transform.localPosition.x, 0, 0);
         txtContent.text = TextNow.ToString();
@@ -297,12 +298,12 @@ public class BlockNumAndType : MonoBehaviour {
     }
     public void BoomResult()
     {
-        // Every collider within one world unit of this block's center is checked, whatever its
-        // parent line.
+        // Every other collider within one world unit of this block's center is checked, whatever
+        // its parent line; the bomb itself is removed by its caller.
         Collider2D[] _colliders = Physics2D.OverlapCircleAll(transform.position, 1);
         foreach (Collider2D _collider in _colliders)
         {
-            if (_collider.tag == "Block" || _collider.tag == "Black")
+            if ((_collider.tag == "Block" || _collider.tag == "Black") && _collider.gameObject != gameObject)
             {
                 BlockNumAndType block = _collider.GetComponent<BlockNumAndType>();
                 // Each nearby block, including black holes, loses LineNum hits. A destroyed Double

@@ -351,10 +351,10 @@ public class LineManager : MonoBehaviour
                     }
                 }
             }
-            else
+            else if (BlockNum < index)
             {
                 // With fewer blocks than wanted, BlockNum attempts are made, and each may hit the
-                // same block.
+                // same block. A count of zero makes none.
                 for (int i = 0; i < BlockNum; i++)
                 {
                     SetTypePrismOrBlackHole();
@@ -392,7 +392,9 @@ public class LineManager : MonoBehaviour
                     }
                 }
             }
-            else
+            // With fewer blocks than wanted every block but the boss becomes a bomb; a count of
+            // zero makes none.
+            else if (BlockNum < n)
             {
                 for (int i = 0; i < BlockNum; i++)
                 {
@@ -416,8 +418,8 @@ public class LineManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Needs at least one non-Double entry below BlockNum, because it redraws by recursion until it
-    /// finds one.
+    /// Redraws by recursion until it finds a non-Double entry below BlockNum; a row whose only
+    /// block is the boss gets none.
     /// </summary>
     private void SetTypePrismOrBlackHole()
     {
@@ -451,7 +453,7 @@ public class LineManager : MonoBehaviour
                      
             }
         }
-        else
+        else if (ListBlock.FindIndex(0, BlockNum, b => b.InfoBlock.TypeBlock != BlockType.Double) >= 0)
         {
             SetTypePrismOrBlackHole();
         }

@@ -144,11 +144,14 @@ public class RadialSlider : MonoBehaviour
             Time.timeScale = 1;
             Singleton<GamePlayerPrefsManager>.Instance.SaveData("RemoveLine",0);
             dir = (Vector2)GetNormalDir(GamePlayer.Instance.FirstBall.transform.position, pos);
-            // The fired direction has its own floor of 0.2 on y, separate from the arrow's 15-165
-            // clamp.
+            // A release below or beside the first ball (0.2 or less on y) fires along the arrow,
+            // clamped to 15..165 degrees like it.
             if (dir.y <= 0.2)
 	        {
-                dir.y = 0.2f;
+                start_point = ball.transform.position;
+                end_point = pos;
+                getAngle();
+                dir = Quaternion.Euler(0, 0, -angle + 90) * Vector3.up;
 	        }
             TheSpeceBallData.isBorn = true;
             TheSpeceBallData.isMoveBlock = true;

@@ -13,6 +13,7 @@ public class TurnTests
         BlockNumAndType target = first.ListBlock.First(b => b.InfoLine.TypeLine == LineType.Block);
         int before = target.TextNow;
         float y = first.transform.localPosition.y;
+        Assert.All(first.ListBlock.Where(b => b.InfoLine.TypeLine == LineType.Block), b => Assert.Equal(1f, b.BlockBlood.fillAmount));
         Harness.FireAt(target.transform.position);
         Harness.WaitForTurnEnd();
 
@@ -56,22 +57,34 @@ public class TurnTests
         neighbour.transform.localPosition = boom.transform.localPosition + new Vector3(TheSpeceBallData.XBlockOffset * (boom.transform.localPosition.x < 0 ? 1 : -1), 0, 0);
         neighbour.TextNow = 5;
         line.ListBlock.Add(neighbour);
+        // A boss above the bomb that the blast kills splits into blocks of a quarter of its own sum.
+        line.StrColorBoss = "R";
+        BlockNumAndType boss = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Block/RedBoss"), line.transform).GetComponent<BlockNumAndType>();
+        boss.transform.localPosition = boom.transform.localPosition + new Vector3(0, TheSpeceBallData.YLineOffset, 0);
+        boss.InfoBlock.TypeBlock = BlockType.Double;
+        boss.TextSum = 12;
+        boss.TextNow = 1;
+        line.ListBlock.Add(boss);
         Harness.Run("frames 2");
+        int exp = GameDataManager.Exp, lineNum = BlockManager.LineNum;
         Harness.FireAt(boom.transform.position);
-        Harness.Run("wait 3");
+        for (int i = 0; i < 300 && boom != null; i++) Harness.Run("frames 1");
 
-        Assert.True(boom == null);
-        Assert.Equal(5 - BlockManager.LineNum, neighbour.TextNow);
+        Assert.True(boss == null);
+        Assert.Equal(exp + 2, GameDataManager.Exp);
+        Assert.Equal(2, line.ListBlock.Count(b => b != null && b.TextSum == 3 && b.TextNow == 3));
+        Assert.Equal(5 - lineNum, neighbour.TextNow);
     }
 
     [Fact]
     public void APrismSplitsABall()
     {
         Harness.Play();
-        BlockNumAndType block = Harness.Blocks().First(b => b.InfoLine.TypeLine == LineType.Block);
-        LineManager line = block.GetComponentInParent<LineManager>();
-        block.SetTypePrism();
-        BlockNumAndType prism = line.ListBlock.First(b => b.InfoBlock.TypeBlock == BlockType.prism);
+        LineManager line = BlockManager.Instance.ListBlockManager.Single();
+        line.ListBlock[0].SetTypePrism();
+        line.ListBlock[1].SetTypePrism();
+        BlockNumAndType prism = line.ListBlock[0], next = line.ListBlock[1];
+        Assert.Equal(BlockType.prism, next.InfoBlock.TypeBlock);
         Harness.Run("frames 2");
         Harness.FireAt(prism.transform.position);
         Harness.Run("wait 2.5");
@@ -80,7 +93,56 @@ public class TurnTests
         Assert.True(line.isPrismTrigger);
         Harness.WaitForTurnEnd();
         Assert.True(prism == null);
+        Assert.True(next == null);
         Assert.Empty(BallManager.Instance.PrismBall);
+    }
+
+    [Fact]
+    public void SpecialBlockCountsOfZeroMakeNoneAndABossAloneGetsNoPrism()
+    {
+        Harness.Play();
+        PlayerDef def = PlayerDefs.Instance.GetPlayerDefByLevel(2);
+        def.PrismOrBlackHole = 1;
+        def.PrismOrBlackHoleNumMin = def.PrismOrBlackHoleNumMax = 0;
+        LineManager row = BornRow();
+        Assert.DoesNotContain(row.ListBlock, b => b.isPrism || b.isBlackHole || b.InfoBlock.TypeBlock == BlockType.prism);
+
+        def.PrismOrBlackHole = 0;
+        def.BomebSquare = 1;
+        def.BombSquareNumMin = def.BombSquareNumMax = 0;
+        row = BornRow();
+        Assert.DoesNotContain(row.ListBlock, b => b.isBoom);
+
+        // Only the boss fits in the row, and prism rules are on.
+        def.BomebSquare = 0;
+        def.PrismOrBlackHole = 1;
+        def.PrismOrBlackHoleNumMin = def.PrismOrBlackHoleNumMax = 1;
+        def.IsBornBoss = 1;
+        def.IsBornGoldCoin = 0;
+        row = BornRow(new System.Collections.Generic.List<int> { 4, 5, 6 });
+        Assert.Equal(new[] { BlockType.Double }, row.ListBlock.Where(b => b.InfoLine.TypeLine == LineType.Block).Select(b => b.InfoBlock.TypeBlock));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    static LineManager BornRow(System.Collections.Generic.List<int> freeColumns = null)
+    {
+        BlockManager.LineNum = 1;
+        BlockManager.Instance.BornBlock();
+        LineManager row = BlockManager.Instance.ListBlockManager.Last();
+        if (freeColumns != null) row.ListSuppy = freeColumns;
+        Harness.Run("frames 1");
+        return row;
+    }
+
+    [Fact]
+    public void AShotBelowTheFirstBallFollowsTheArrowClampedToFifteenDegrees()
+    {
+        Harness.Play();
+        Harness.FireAt(GamePlayer.Instance.FirstBall.transform.position + new Vector3(3, -1, 0));
+
+        Assert.Equal(System.Math.Cos(15 * System.Math.PI / 180), RadialSlider.dir.x, 3);
+        Assert.Equal(System.Math.Sin(15 * System.Math.PI / 180), RadialSlider.dir.y, 3);
+        Assert.True(GamePlayer.Instance.IsFlying);
     }
 
     [Fact]
