@@ -46,10 +46,11 @@ public class LogoCtrl : MonoBehaviour
             logoImge.transform.DOScale(logoAnimationData.endScale, logoAnimationData.animationTimes);
         }
 
-        //以后的logo
+        //以后的logo: each plays after the one before it
 
         for (int i = 0; i < logoDatas.Count; i++)
         {
+            float delay = logoAnimationData.animationTimes * (i + 1);
             GameObject go = GameObject.Instantiate(logoImge.gameObject, transform);
             Image img = go.GetComponent<Image>();
             img.sprite = logoDatas[i].logo;
@@ -71,23 +72,23 @@ public class LogoCtrl : MonoBehaviour
             if (logoAnimationData.isUseColor)
             {
                 img.color = logoAnimationData.startColor;
-                img.DOColor(logoAnimationData.endColor, logoAnimationData.animationTimes);
+                img.DOColor(logoAnimationData.endColor, logoAnimationData.animationTimes).SetDelay(delay);
             }
 
             if (logoAnimationData.isUseMove)
             {
                 img.transform.localPosition = logoAnimationData.startPosition;
-                img.transform.DOLocalMove(logoAnimationData.endPosition, logoAnimationData.animationTimes);
+                img.transform.DOLocalMove(logoAnimationData.endPosition, logoAnimationData.animationTimes).SetDelay(delay);
             }
 
             if (logoAnimationData.isUseScale)
             {
                 img.transform.localScale = logoAnimationData.startScale;
-                img.transform.DOScale(logoAnimationData.endScale, logoAnimationData.animationTimes);
+                img.transform.DOScale(logoAnimationData.endScale, logoAnimationData.animationTimes).SetDelay(delay);
             }
         }
         
-        targetTimes = logoAnimationData.animationTimes;
+        targetTimes = logoAnimationData.animationTimes * (logoDatas.Count + 1);
         if (logoAnimationData.animationTimes <= 0)
         {
             targetTimes = 1;

@@ -79,15 +79,12 @@ public class Panel_GamePause : BaseUIPage
 
         //重新开始
         PauseResetBtn = transform.Find("Button_Reset").GetComponent<Button>();
-        // The page closes first and the revive count is then reset to its full value and
-        // persisted.
+        // The page closes and asks first; only its ok resets the revive count to its full value.
         PauseResetBtn.onClick.AddListener(() =>
         {
             TestExtend.PlayAudio(PauseResetBtn);
             UIManager.Instance.ShowPage<Panel_RequestReset>();
             UIManager.Instance.ClosePage(this);
-            GameDataManager.reviveCount = TheSpeceBallData.Revive_Count;
-            Singleton<GamePlayerPrefsManager>.Instance.SaveData(GamePlayerPrefsManager.PlayerReiveCount, GameDataManager.reviveCount);
         });
 
         PauseContinue = transform.Find("Button_Continue").GetComponent<Button>();

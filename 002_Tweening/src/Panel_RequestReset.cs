@@ -43,9 +43,8 @@ public class Panel_RequestReset : BaseUIPage
         close = transform.Find("Static_Image_Bg/Button_Close").GetComponent<Button>();
         close.onClick.AddListener(() =>
         {
-            // The close handler plays the sound and runs the move on the ok button, not on close.
-            TestExtend.PlayAudio(ok);
-            CardHelper.btnMove(ok);
+            TestExtend.PlayAudio(close);
+            CardHelper.btnMove(close);
             UIManager.Instance.ClosePage<Panel_RequestReset>();
             UIManager.Instance.ShowPage<Panel_GamePause>();
         });

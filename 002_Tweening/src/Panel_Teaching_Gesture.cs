@@ -28,11 +28,11 @@ public class Panel_Teaching_Gesture : BaseUIPage
         EndPotation = transform.Find("Image_Gesture").GetComponent<Image>();
         //关闭
         Close2 = transform.Find("Close").GetComponent<Button>();
-        // This handler plays audio and the move but does not close the page.
         Close2.onClick.AddListener(() =>
         {
             TestExtend.PlayAudio(Close2);
             CardHelper.btnMove(Close2);         
+            UIManager.Instance.ClosePage<Panel_Teaching_Gesture>();
         });
     }
 

@@ -10,7 +10,7 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        internal float duration, elapsed;
+        internal float duration, elapsed, delay;
         internal Func<bool> targetAlive = () => true;
         internal bool started, completed, inSequence;
         public TweenCallback onComplete;
@@ -25,6 +25,7 @@ namespace DG.Tweening
         {
             if (!active) return true;
             if (!targetAlive()) { active = false; return true; }
+            if (!started && (delay -= dt) > 0) return false;
             if (!started) { started = true; Begin(); }
             elapsed += dt;
             if (!Step(dt)) return false;
@@ -105,6 +106,7 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
     }
 
     public static class ShortcutExtensions

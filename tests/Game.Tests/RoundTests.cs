@@ -59,15 +59,18 @@ public class RoundTests
         Harness.Play();
         Harness.FireAt(new Vector3(0, 5, 0));
         Harness.WaitForTurnEnd();
+        GameDataManager.reviveCount = 0;
         Harness.Run("click Button_Pause", "click Button_Reset");
         Assert.NotNull(Harness.Find("Panel_RequestReset(Clone)"));
         Harness.Run("click Static_Image_Bg/Button_Close");
         Assert.NotNull(Harness.Find("Cn_Panel_GamePause(Clone)"));
+        Assert.Equal(0, GameDataManager.reviveCount);
 
         Harness.Run("click Button_Continue", "wait 1.1");
         Harness.FireAt(new Vector3(0, 5, 0));
         Harness.Run("wait 0.3", "click Button_Pause", "click Button_Reset", "click Static_Image_Bg/Button_Ok", "wait 1");
         Assert.Null(Harness.Find("Panel_RequestReset(Clone)"));
+        Assert.Equal(TheSpeceBallData.Revive_Count, Prefs(GamePlayerPrefsManager.PlayerReiveCount));
         Assert.Equal(1, BlockManager.LineNum);
         Assert.Single(BlockManager.Instance.ListBlockManager);
         Assert.Single(GamePlayer.Instance.ListBall);

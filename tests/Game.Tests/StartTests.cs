@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Starting the game: the logo, the start page, its settings and the pages that UIManager opens.</summary>
@@ -99,6 +100,33 @@ public class StartTests
         UIManager.Instance.ShowPage<Panel_Teaching_DrawCard>();
         Harness.Run("frames 1");
         Assert.Equal("1/2", Harness.Text("Text_NumberPages"));
+
+        UIManager.Instance.ShowPage<Panel_Teaching_Gesture>();
+        Harness.Run("click Panel_Teaching_Gesture(Clone)/Close");
+        Assert.Null(Harness.Find("Panel_Teaching_Gesture(Clone)"));
+    }
+
+    [Fact]
+    public void FollowUpLogosPlayOneAfterAnotherBeforeTheGameLoads()
+    {
+        Harness.Empty();
+        UnityEngine.SceneManagement.SceneManager.Register(1, () => new GameObject("Game"));
+        GameObject canvas = new GameObject("Canvas");
+        new GameObject("Background").AddComponent<Image>().transform.SetParent(canvas.transform);
+        new GameObject("Logo").AddComponent<Image>().transform.SetParent(canvas.transform);
+        LogoCtrl logo = canvas.AddComponent<LogoCtrl>();
+        logo.logoAnimationData = new LogoAnimationData { animationTimes = 1, isUseColor = true, startColor = new Color(1, 1, 1, 0), endColor = Color.white };
+        logo.logoDatas = new System.Collections.Generic.List<LogoData> { new LogoData(), new LogoData() };
+        Engine.Wait(1.5f);
+        Image second = canvas.transform.GetChild(2).GetComponent<Image>(), third = canvas.transform.GetChild(3).GetComponent<Image>();
+        Assert.InRange(second.color.a, 0.3f, 0.7f);
+        Assert.Equal(0f, third.color.a);
+        Engine.Wait(1);
+        Assert.Equal(1f, second.color.a);
+        Assert.InRange(third.color.a, 0.3f, 0.7f);
+        Assert.Null(GameObject.Find("Game"));
+        Engine.Wait(0.6f);
+        Assert.NotNull(GameObject.Find("Game"));
     }
 
     [Fact]
