@@ -232,23 +232,33 @@ public class CardManager : MonoBehaviour
     #region 保存读档
     public void SaveInfo()
     {
+        // Each column's resume snapshot under its number: the card values, and the special cards'
+        // types and places. GetInfo reads them back.
+        for (int i = 0; i < ListBack.Count; i++)
+        {
+            Singleton<GamePlayerPrefsManager>.Instance.PlayerInfoValueData(ListBack[i].InfoValueContinue, "PlayerInfoLine" + (i + 1));
+            Singleton<GamePlayerPrefsManager>.Instance.PlayerInfoValueData(ListBack[i].cardTypeContinue.ConvertAll(type => (int)type), "PlayerInfoType" + (i + 1));
+            Singleton<GamePlayerPrefsManager>.Instance.PlayerInfoValueData(ListBack[i].SpecialCardIndexContinue, "PlayerInfoSpecial" + (i + 1));
+        }
     }
     /// <summary>
     /// 读档
     /// </summary>
     public void GetInfo()
     {
-        // A NullInfo value of 1 means no columns are saved, so there is nothing to load. SaveInfo
-        // keeps no columns, so the flag stays at 1.
+        // A NullInfo value of 1 skips loading exactly once and is then set back to 0, so the next
+        // load reads the columns that SaveInfo keeps.
         if (Singleton<GamePlayerPrefsManager>.Instance.GetIntData("NullInfo") == 1)
         {
+            Singleton<GamePlayerPrefsManager>.Instance.SaveData("NullInfo", 0);
         }
         else
         {
-            JsonData jd1 = new JsonData();
-            JsonData jd2 = new JsonData();
-            JsonData jd3 = new JsonData();
-            JsonData jd4 = new JsonData();
+            // A column that was never saved reads as null and starts empty.
+            JsonData jd1 = Singleton<GamePlayerPrefsManager>.Instance.GetData("PlayerInfoLine1");
+            JsonData jd2 = Singleton<GamePlayerPrefsManager>.Instance.GetData("PlayerInfoLine2");
+            JsonData jd3 = Singleton<GamePlayerPrefsManager>.Instance.GetData("PlayerInfoLine3");
+            JsonData jd4 = Singleton<GamePlayerPrefsManager>.Instance.GetData("PlayerInfoLine4");
             JsonData jd5 = new JsonData();
             JsonData jd6 = new JsonData();
             JsonData jd7 = new JsonData();
@@ -286,7 +296,20 @@ public class CardManager : MonoBehaviour
             {
                 ListBack[3].InfoValueContinue = new List<int>();
             }
-            
+
+            // The special cards' types and places come back with their columns, all of them before
+            // PlayContinue saves the columns again.
+            for (int i = 0; i < ListBack.Count; i++)
+            {
+                JsonData types = Singleton<GamePlayerPrefsManager>.Instance.GetData("PlayerInfoType" + (i + 1));
+                JsonData places = Singleton<GamePlayerPrefsManager>.Instance.GetData("PlayerInfoSpecial" + (i + 1));
+                for (int k = 0; types != null && k < types.Count; k++)
+                {
+                    ListBack[i].cardTypeContinue.Add((CardType)int.Parse(types[k].ToString()));
+                    ListBack[i].SpecialCardIndexContinue.Add(int.Parse(places[k].ToString()));
+                }
+            }
+
             for (int i = 0; i < ListBack.Count; i++)
             {
                 ListBack[i].PlayContinue();
@@ -345,14 +368,15 @@ public class CardManager : MonoBehaviour
     /// </summary>
     public bool ifAnimationFinish()
     {
+        // True only when every column has finished animating, like ifIsFull.
         for (int i = 0; i < ListBack.Count; i++)
         {
-            if (ListBack[i].isAnimationfinish)
+            if (!ListBack[i].isAnimationfinish)
             {
-                return true;
+                return false;
             }
         }
-        return false;
+        return true;
     }
     /// <summary>
     /// 生成新卡组
@@ -371,7 +395,7 @@ public class CardManager : MonoBehaviour
                 NumValue = 32;
             }
             else { NumValue = 64; }
-            
+
             boomBallNum1 = CardHelper.GetPrefabName(NumValue);
             smallNumTime = 0;
         }
@@ -711,8 +735,8 @@ public class CardManager : MonoBehaviour
     public void CreatLast()
     {
 
+        // The top card goes; the bottom card moves up and a new bottom card is dealt.
         Destroy(theFirstCard.gameObject);
-        Destroy(theSecondCard.gameObject);
         theSecondCard.Info.Type = CardType.Normal;
         theSecondCard.transform.DOMove(theFirstCardPlace.position, 0.5f);
         theFirstCard = theSecondCard;
@@ -721,7 +745,9 @@ public class CardManager : MonoBehaviour
         theFirstCard.BigAnimation();
         theFirstCard.CanDrag();
         theFirstCard.SetOrderLast();
-        // Both saved keys hold the value of the same promoted card.
+        theSecondCard = GameObjectPool.Get(CardHelper.GetPrefabName(NumValue), CardParent.gameObject).GetComponent<Card>();
+        theSecondCard.transform.position = theSecondCardPlace.position;
+        theSecondCard.Info.Value = NumValue;
         Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerInfoBottom", theSecondCard.Info.Value);
         theSecondCard.Info.Type = CardType.Normal;
         theSecondCard.SmallAnimation();

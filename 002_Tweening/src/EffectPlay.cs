@@ -26,10 +26,9 @@ public class EffectPlay : MonoBehaviour
         // The skeleton field is overwritten on every call, so it always refers to the most
         // recently played card.
         skeletonAnimation = card.GetComponentInChildren<SkeletonGraphic>();
-        skeletonAnimation.AnimationState.SetAnimation(0, DrawCardAnimation, false);
-        // A new Complete handler is added on every call and never removed, so replaying on the
-        // same card fires earlier callbacks again.
-        skeletonAnimation.AnimationState.Complete += delegate (TrackEntry track)
+        // The handler belongs to this play's track entry, so a later animation on the same card
+        // does not fire it again.
+        skeletonAnimation.AnimationState.SetAnimation(0, DrawCardAnimation, false).Complete += delegate (TrackEntry track)
         {
             //播放完成回调
             if (callback != null)
@@ -57,8 +56,7 @@ public class EffectPlay : MonoBehaviour
     public void PlayBoomAnimation(Card card, System.Action callback)
     {
         skeletonAnimation = card.GetComponentInChildren<SkeletonGraphic>();
-        skeletonAnimation.AnimationState.SetAnimation(0, BoomAnimation, false);
-        skeletonAnimation.AnimationState.Complete += delegate (TrackEntry track)
+        skeletonAnimation.AnimationState.SetAnimation(0, BoomAnimation, false).Complete += delegate (TrackEntry track)
         {
             //播放完成回调
             if (callback != null)

@@ -130,8 +130,9 @@ public class GamePlayerPrefsManager : Singleton<GamePlayerPrefsManager>
     //保存数据
     public void PlayerInfoValueData(List<int> list, string PlayerInfoValue)
     {
-        // The stored array is replaced completely, never appended to.
+        // The stored array is replaced completely, never appended to; an empty list is saved as [].
         jsonData[PlayerInfoValue] = new JsonData();
+        jsonData[PlayerInfoValue].SetJsonType(JsonType.Array);
         for (int i = 0; i < list.Count; i++)
         {
             jsonData[PlayerInfoValue].Add(list[i]);

@@ -167,6 +167,7 @@ public class LineController : MonoBehaviour
 
         isMerge1024 = false;
         isMerge2048 = false;
+        isRepealRepeal = isRepealReplace = false;
 
         // CanMerge may rewrite a wildcard's value, so CardNum is read after the check.
         if (CanMerge(card))
@@ -184,7 +185,9 @@ public class LineController : MonoBehaviour
         {
             isAnimationfinish = true;
             isMerge = false;
-            // No merge: the card stacks on top and the resume snapshot is saved.
+            // No merge: the card stacks on top and the resume snapshot is saved. No counter rose,
+            // so an undo refunds none.
+            isRepealRepeal = isRepealReplace = false;
             listCard.Add(card);
             SetInfoContinue();
             SetTypeContinue();
@@ -201,8 +204,8 @@ public class LineController : MonoBehaviour
     /// </summary>
     public bool CanMerge(Card card)
     {
-        // These flags are set on every drop of a Replace or Repeal card, whether or not it merges.
-        // Repeal reads them to refund the matching counter.
+        // These flags are set on every drop of a Replace or Repeal card; AddCard clears them again
+        // when it does not merge. Repeal reads them to refund the matching counter.
         if (card.Info.Type != CardType.Normal)
         {
             if (card.Info.Type == CardType.Replace)
@@ -258,11 +261,13 @@ public class LineController : MonoBehaviour
             if (card.Info.Type == CardType.Replace || listCard[listCard.Count - 1].Info.Type == CardType.Replace)
             {
                 CardManager.ReplaceNum++;
+                isRepealReplace = true;
             }
             else if (card.Info.Type == CardType.Repeal ||
                      listCard[listCard.Count - 1].Info.Type == CardType.Repeal)
             {
                 CardManager.RepealNum++;
+                isRepealRepeal = true;
             }
 
             if (card.Info.Type == CardType.Boom || listCard[listCard.Count - 1].Info.Type == CardType.Boom)
@@ -518,29 +523,31 @@ public class LineController : MonoBehaviour
                 else if (cardType[i] == CardType.Repeal)
                 {
                     CardHelper.RepealImage(listCard[SpecialCardIndex[i]]);
-                    // Refund only if the undone drop actually used a Repeal or Replace card.
-                    if (isRepealRepeal)
-                    {
-                        CardManager.RepealNum--;
-                        isRepealRepeal = false;
-                    }
                 }
                 else if (cardType[i] == CardType.Replace)
                 {
                     CardHelper.DisplacementImage(listCard[SpecialCardIndex[i]]);
-                    if (isRepealReplace)
-                    {
-                        CardManager.ReplaceNum--;
-                        isRepealReplace = false;
-                    }
                 }
 
               
             }
-
-            // SaveInfo runs once per special entry, and not at all when the snapshot holds none.
-            CardManager._instance.SaveInfo();
         }
+
+        // Refund only a counter that the undone drop's merges raised.
+        if (isRepealRepeal)
+        {
+            CardManager.RepealNum--;
+            isRepealRepeal = false;
+        }
+        if (isRepealReplace)
+        {
+            CardManager.ReplaceNum--;
+            isRepealReplace = false;
+        }
+        // The rebuilt row is the one to resume.
+        SetInfoContinue();
+        SetTypeContinue();
+        CardManager._instance.SaveInfo();
 
         Debug.Log(CardManager.CurDragValue.ToString());
         GameObject gameObject2 = GameObjectPool.Get("Card/Card" + CardManager.CurDragValue.ToString(),
@@ -600,10 +607,10 @@ public class LineController : MonoBehaviour
             })));
         }
 
-        // isFull is taken from the count before the list is cleared.
-        isFull = listCard.Count >= 8;
         UI.RefreshChild();
         listCard.Clear();
+        // The emptied row is no longer full.
+        isFull = listCard.Count >= 8;
     }
 
     public IEnumerator ScoreAnimation(float time, float Score)
@@ -628,11 +635,13 @@ public class LineController : MonoBehaviour
     public void CalculateScore()
     {
         int Sum = 0;
+        int start = CardManager.FinalScore;
         for (int i = 0; i < time; i++)
         {
             Sum += (int)Math.Pow(2, i) * CardNum * 2 * (i + 1);
-            float Score = CardManager.FinalScore + Sum;
-            // Starts one animation per step, all at once, each aiming at the running total.
+            float Score = start + Sum;
+            // Starts one animation per step, all at once, each aiming at the running total from
+            // the score before the chain; the last one, at the whole total, writes last.
             StartCoroutine(ScoreAnimation(0.3f, Score));
             GamePlayerPrefsManager.Instance.SaveData("PlayerScore", CardManager.FinalScore);
         }
@@ -711,6 +720,28 @@ public class LineController : MonoBehaviour
                 isFull = listCard.Count >= 8;
             }
 
+        }
+
+        // The saved special cards get their types back before the snapshot is taken again.
+        for (int i = 0; i < cardTypeContinue.Count; i++)
+        {
+            Card special = listCard[SpecialCardIndexContinue[i]];
+            if (cardTypeContinue[i] == CardType.Boom)
+            {
+                CardHelper.BoomImage(special);
+            }
+            else if (cardTypeContinue[i] == CardType.Repeal)
+            {
+                CardHelper.RepealImage(special);
+            }
+            else if (cardTypeContinue[i] == CardType.Replace)
+            {
+                CardHelper.DisplacementImage(special);
+            }
+            else
+            {
+                special.Info.Type = cardTypeContinue[i];
+            }
         }
 
         // Static, so it is set for every row.

@@ -130,15 +130,11 @@ public class UIWorkerSlotEffect : MonoBehaviour
     
     public void SetCardPosWithTween1(GameObject obj, GameObject obj2,Action CallBack)
     {
-        // Runs once per listed child on the same two objects. CallBack therefore fires once per
-        // child, and never when the list is empty.
-        for (int i = 0; i < listChild.Count; i++)
-        {
-            Sequence seq = DOTween.Sequence();
-            seq.Append(obj.transform.DOLocalMoveY(obj.transform.localPosition.y+(Twenty48Data.YOffset * 1), 1));
-            seq.Append(obj2.transform.DOScaleY(0, 1));
-            StartCoroutine(CardTweenFinished(CallBack));
-        }
+        // Lifts obj, then squashes obj2; CallBack fires once, after both tweens.
+        Sequence seq = DOTween.Sequence();
+        seq.Append(obj.transform.DOLocalMoveY(obj.transform.localPosition.y+(Twenty48Data.YOffset * 1), 1));
+        seq.Append(obj2.transform.DOScaleY(0, 1));
+        seq.AppendCallback(() => StartCoroutine(CardTweenFinished(CallBack)));
     }
 
     private IEnumerator CardTweenFinished(Action callback)

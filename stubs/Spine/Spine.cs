@@ -9,6 +9,8 @@ namespace Spine
         public Unity.AnimationReferenceAsset Animation { get; internal set; }
         public bool Loop { get; internal set; }
         internal float elapsed;
+        public event AnimationState.TrackEntryDelegate Complete;
+        internal void OnComplete() { Complete?.Invoke(this); }
     }
 
     public class AnimationState
@@ -33,6 +35,7 @@ namespace Spine
                 if (e.elapsed < (e.Animation == null ? 0 : e.Animation.duration)) continue;
                 if (e.Loop) e.elapsed = 0;
                 else tracks.Remove(pair.Key);
+                e.OnComplete();
                 Complete?.Invoke(e);
             }
         }

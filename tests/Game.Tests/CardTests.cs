@@ -35,6 +35,7 @@ public class CardTests
         Start();
         Card top = Top(), bottom = Bottom();
         int value = top.Info.Value;
+        CardHelper.BoomImage(top);
         Drop(1);
 
         Assert.Equal(new[] { value }, Values(1));
@@ -46,7 +47,11 @@ public class CardTests
 
         Harness.Restart();
         Harness.Run("wait 3", "scene 2", "wait 1");
+        Assert.Equal(new[] { value }, Values(1));
+        Assert.Equal(CardType.Boom, Column(1).listCard[0].Info.Type);
         top = Top();
+        Assert.True(top != null && top.enabled);
+        Assert.True(Bottom() != null && Bottom() != top && !Bottom().enabled);
         Drop(4);
         Assert.Equal(new[] { top.Info.Value }, Values(4));
     }
@@ -61,14 +66,16 @@ public class CardTests
         Drop(2);
         Assert.Equal(new[] { 8, 4 }, Values(2));
         Top().Info.Value = 4;
-        Drop(2, 3);
+        Drop(2, 0.8f);
+        Assert.False(CardManager._instance.ifAnimationFinish());
+        Harness.Run("wait 2.2");
 
         Assert.Equal(new[] { 16 }, Values(2));
         Assert.Equal("Card16(Clone)", Column(2).listCard[0].name);
         // 4 x 2 for the first merge, then 2 x 4 x 2 x 2 for the chained one.
         Assert.Equal(40, CardManager.FinalScore);
         Assert.Equal(40, Singleton<GamePlayerPrefsManager>.Instance.GetIntData(GamePlayerPrefsManager.PlayerScore));
-        Assert.True(Column(2).isAnimationfinish);
+        Assert.True(CardManager._instance.ifAnimationFinish());
     }
 
     [Fact]
@@ -127,5 +134,52 @@ public class CardTests
         Assert.True(Twenty48Data.SpecCanDrag);
         Assert.Equal(-1, CardManager.StarNum);
         Assert.NotEqual(CardType.Normal, Top().Info.Type);
+        Harness.Run("click Button_DrawSpextalCard", "wait 0.7");
+        Assert.Equal(-2, CardManager.StarNum);
+    }
+
+    [Fact]
+    public void AnUndoneDropRestoresTheRowItsResumeSnapshotAndRefundsNothingItDidNotRaise()
+    {
+        Start();
+        Top().Info.Value = 8;
+        CardHelper.RepealImage(Top());
+        Drop(1);
+        Top().Info.Value = 4;
+        CardHelper.RepealImage(Top());
+        int repeals = CardManager.RepealNum;
+        Drop(1);
+        Assert.Equal(new[] { 8, 4 }, Values(1));
+        CardManager._instance.Repeal();
+        Column(1).Repeal();
+        Harness.Run("wait 1");
+
+        Assert.Equal(new[] { 8 }, Values(1));
+        Assert.Equal(new[] { 8 }, Column(1).InfoValueContinue);
+        Assert.Equal(repeals - 1, CardManager.RepealNum);
+        Assert.Equal(4, Top().Info.Value);
+    }
+
+    [Fact]
+    public void ASlotTweenCallsBackOnceAfterItAndABoomEmptiesAFullRow()
+    {
+        Start();
+        for (int i = 0; i < 8; i++)
+        {
+            Top().Info.Value = i % 2 == 0 ? 2 : 4;
+            Drop(1);
+        }
+        LineController row = Column(1);
+        int calls = 0;
+        row.UI.SetCardPosWithTween(row.listCard[7].gameObject, row.listCard[6].gameObject, () => calls++);
+        Harness.Run("wait 1.5");
+        Assert.Equal(0, calls);
+        Harness.Run("wait 1");
+        Assert.Equal(1, calls);
+
+        row.isFull = true;
+        row.PlayBoom();
+        Assert.Empty(row.listCard);
+        Assert.False(row.isFull);
     }
 }
