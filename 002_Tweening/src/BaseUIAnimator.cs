@@ -25,9 +25,9 @@ public class BaseUIAnimator : MonoBehaviour
         }
         else
         {
-            // Target is read only for target types other than None and Self, so it must be
-            // assigned for those.
-            target = _info.Target.transform;
+            // Target is read only for target types other than None and Self; an entry that
+            // leaves it unassigned is skipped below.
+            target = _info.Target != null ? _info.Target.transform : null;
         }
         if (target == null)
         {

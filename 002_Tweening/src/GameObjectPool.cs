@@ -85,8 +85,8 @@ public class GameObjectPool
         }
         else
         {
-            // The first object returned creates the list, so the Ball reset does not run on that
-            // first return.
+            // The first object returned creates the list; its Ball is reset the same way.
+            o.GetComponent<Ball>().isAddFore = false;
             pool[poolName] = new ArrayList() { o };
         }
         o.SetActive(false);
