@@ -296,7 +296,7 @@ public class CardManager : MonoBehaviour
             {
                 ListBack[3].InfoValueContinue = new List<int>();
             }
-
+            
             // The special cards' types and places come back with their columns, all of them before
             // PlayContinue saves the columns again.
             for (int i = 0; i < ListBack.Count; i++)
@@ -395,7 +395,7 @@ public class CardManager : MonoBehaviour
                 NumValue = 32;
             }
             else { NumValue = 64; }
-
+            
             boomBallNum1 = CardHelper.GetPrefabName(NumValue);
             smallNumTime = 0;
         }

@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): tweens that run each frame in scaled time from their start value to their end value, and sequences.
+// Stand-in for DOTween (DG.Tweening): tweens that run each frame in scaled time, after an optional delay, from their start value to their end value, and sequences.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the Spine runtime (Spine, Spine.Unity): a skeleton's animation state whose Complete event fires when the animation's duration has passed.
+// Stand-in for the Spine runtime (Spine, Spine.Unity): a skeleton's animation state whose track entries fire their Complete event when the animation's duration has passed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,7 +16,6 @@ namespace Spine
     public class AnimationState
     {
         public delegate void TrackEntryDelegate(TrackEntry trackEntry);
-        public event TrackEntryDelegate Complete;
         readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
 
         public TrackEntry SetAnimation(int trackIndex, Unity.AnimationReferenceAsset animation, bool loop)
@@ -36,7 +35,6 @@ namespace Spine
                 if (e.Loop) e.elapsed = 0;
                 else tracks.Remove(pair.Key);
                 e.OnComplete();
-                Complete?.Invoke(e);
             }
         }
     }
