@@ -762,7 +762,4 @@ public class LineController : MonoBehaviour
             _callback(_card);
         }
     }
-
-    private static TweenCallback fe;
-    private static Action<Card> ff;
 }

@@ -18,12 +18,6 @@ public class UIGameEvaluate : BaseUIPage
     /// </summary>
     Button closeBtn;
 
-    /// <summary>
-    /// Static fields, so their values are shared by every instance of this page.
-    /// </summary>
-    private static UnityAction gn;
-    private static UnityAction gp;
-
     public UIGameEvaluate() : base(UIPageType.Normal, UIPageMode.NeedBack, UIPageCollider.None)
     {
 

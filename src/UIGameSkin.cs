@@ -36,7 +36,6 @@ public class UIGameSkin : BaseUIPage
     /// unique.
     /// </summary>
     private Dictionary<int, GameObject> ShopDic = new Dictionary<int, GameObject>();
-    static TimeReckon.CallBack hd;
 
     public UIGameSkin() : base(UIPageType.Normal, UIPageMode.NeedBack, UIPageCollider.None)
     {
