@@ -154,7 +154,6 @@ public class Ball : MonoBehaviour
 
             if (collision.transform.tag == "Black")
             {
-                BlockNumAndType test = collision.transform.GetComponent<BlockNumAndType>();
                 IsMoveFirstBall = true;
 
             }
@@ -206,7 +205,7 @@ public class Ball : MonoBehaviour
 
                     for (int i = 0; i < GamePlayer.Instance.ListBall.Count; i++)
                     {
-                        Tweener t = GamePlayer.Instance.ListBall[i].transform.DOMove(GamePlayer.Instance.FirstBall.transform.position, 0.1f);
+                        GamePlayer.Instance.ListBall[i].transform.DOMove(GamePlayer.Instance.FirstBall.transform.position, 0.1f);
                         GamePlayer.Instance.ListBall[i].transform.rotation = GamePlayer.Instance.FirstBall.transform.rotation;//设置角度
                         GameManager.Instance.isMoveToFirstBall = true;
                         GamePlayer.Instance.ListBall[i].IsMoveFirstBall = true;

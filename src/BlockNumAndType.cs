@@ -92,8 +92,6 @@ public class BlockNumAndType : MonoBehaviour {
     /// <param name="Num"></param>
     public void SetBaseText(int Num)
     {
-        PlayerDef def = PlayerDefs.Instance.GetPlayerDefByLevel(BlockManager.LineNum);
-
         // Same scaling as the other setters. TextSum keeps the starting value that the health bar
         // divides by, and the bar starts full.
         TextNow = BlockManager.LineNum * Num;
@@ -105,9 +103,6 @@ public class BlockNumAndType : MonoBehaviour {
     /// </summary>
     public void BaseDide()
     {
-        LineManager manager = transform.GetComponentInParent<LineManager>();
-        BlockManager blockManager = transform.GetComponentInParent<BlockManager>();
-
         GameObject baseDide = GameObjectPool.Get("Prefabs/Effects/SpecialEffects_BoxDied", BlockManager.Instance.EffectParent.gameObject);
         baseDide.transform.position = transform.position;
     }
@@ -154,8 +149,6 @@ public class BlockNumAndType : MonoBehaviour {
     /// </summary>
     public void DoubleDide()
     {
-        LineManager manager = transform.GetComponentInParent<LineManager>();
-
         GameObject DoubleDide = GameObjectPool.Get("Prefabs/Effects/SpecialEffects_BigBoxDied", BlockManager.Instance.EffectParent.gameObject);
         DoubleDide.transform.position = transform.position;
     }
@@ -211,14 +204,11 @@ public class BlockNumAndType : MonoBehaviour {
     }
     public void PrismEffect()
     {
-        LineManager manager = transform.GetComponentInParent<LineManager>();
         GameObject Prism = GameObjectPool.Get("Prefabs/Effects/SpecialEffects_ShotCrystal", BlockManager.Instance.EffectParent.gameObject);
         Prism.transform.position = transform.position;
     }
     public void PrismResult(Transform tran)
     {
-        Ball ball = tran.transform.GetComponent<Ball>();
-
         GameObject prismball = GameObjectPool.Get("Prefabs/PrismBall", GameManager.BallParent);
 
         Ball prism = prismball.transform.GetComponent<Ball>();
@@ -226,11 +216,6 @@ public class BlockNumAndType : MonoBehaviour {
         prism.isAddFore = false;
         prism.InfoBall.TypeBall = BallType.Prism;
         prism.transform.localPosition = tran.transform.localPosition;
-
-        Vector2 dir1 = RadialSlider.dir;
-        Quaternion rotation1 = Quaternion.AngleAxis(15, Vector3.forward);
-        var vector = rotation1 * (Vector3)dir1;
-
 
         prism.IsPrismFlying = true;
 
@@ -291,8 +276,6 @@ public class BlockNumAndType : MonoBehaviour {
     /// </summary>
     public void BoomDide()
     {
-        LineManager manager = transform.GetComponentInParent<LineManager>();
-        BlockManager BlockManager = transform.GetComponentInParent<BlockManager>();
         GameObject BoomDide = GameObjectPool.Get("Prefabs/Effects/SpecialEffects_Boom", BlockManager.Instance.EffectParent.gameObject);
         BoomDide.transform.position = transform.position;
     }

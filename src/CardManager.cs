@@ -259,9 +259,6 @@ public class CardManager : MonoBehaviour
             JsonData jd2 = Singleton<GamePlayerPrefsManager>.Instance.GetData("PlayerInfoLine2");
             JsonData jd3 = Singleton<GamePlayerPrefsManager>.Instance.GetData("PlayerInfoLine3");
             JsonData jd4 = Singleton<GamePlayerPrefsManager>.Instance.GetData("PlayerInfoLine4");
-            JsonData jd5 = new JsonData();
-            JsonData jd6 = new JsonData();
-            JsonData jd7 = new JsonData();
             if (jd1 != null)
             {
                 // Only the first four columns are filled here, so ListBack needs at least four

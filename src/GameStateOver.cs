@@ -16,7 +16,6 @@ public class GameStateOver : BaseGameState
         TestExtend.SetActive(BallManager.BallNumText.transform, false);
         BallManager.Instance.BallCount = 0;
         UIManager.Instance.GetPage<UIGameRun>().PauseBtn(true);
-        float MaxScore = GameDataManager.MaxScore;
 
         //判断当前游戏进度是否大于最大值
         if (BlockManager.LineNum > GameDataManager.MaxScore)

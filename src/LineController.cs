@@ -233,8 +233,7 @@ public class LineController : MonoBehaviour
                 }
                 else
                 {
-                    Card card2 = card;
-                    listCard[listCard.Count - 1].Info.Value = card2.Info.Value;
+                    listCard[listCard.Count - 1].Info.Value = card.Info.Value;
                 }
                 return true;
             }

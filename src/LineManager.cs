@@ -482,22 +482,6 @@ public class LineManager : MonoBehaviour
             // The row's y is repeated for every entry. The casts truncate x and y to ints.
             ContinueThisY.Add((int)transform.localPosition.y);
         }
-
-        for (int i = 0; i < ContinueTextNow.Count; i++)
-        {
-        }
-        for (int i = 0; i < ContinueColor.Count; i++)
-        {
-        }
-
-        for (int i = 0; i < ContinueSum.Count; i++)
-        {
-        }
-
-        for (int i = 0; i < ContinueTypeLine.Count; i++)
-        {
-        }
-
     }
 
     /// <summary>

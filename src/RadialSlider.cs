@@ -43,8 +43,6 @@ public class RadialSlider : MonoBehaviour
 
     protected void Update()
     {
-        float dt = Time.deltaTime;
-        float unscaleDT = Time.unscaledDeltaTime;
         touchBase.InvokeUpdate();
     }
 
@@ -155,7 +153,6 @@ public class RadialSlider : MonoBehaviour
 	        }
             TheSpeceBallData.isBorn = true;
             TheSpeceBallData.isMoveBlock = true;
-            Vector3 dirVector3 =  (Vector3)dir;
             GamePlayer.Instance.PointPos = Vector3.zero;
             // Balls are marked flying before FirstBall is cleared and the balls are copied into
             // BallList. After that, rebound counts, ReboundY and gather flags are reset.
@@ -202,11 +199,6 @@ public class RadialSlider : MonoBehaviour
     }
     private void getAngle()
     {
-
-        // 两点之间距离
-        float distance = Mathf.Sqrt(
-            Mathf.Pow((start_point.x - end_point.x), 2) +
-            Mathf.Pow((start_point.y - end_point.y), 2));
 
         // 算度数
         angle = (int)GetDegree(end_point, start_point);

@@ -304,7 +304,6 @@ public class UIGameSkin : BaseUIPage
         TimeSpan span = GameDataManager.Instance.nextFreeDate1 - DateTime.Now;
         Text Time = freeGold1.transform.Find("Text_Time").GetComponent<Text>().GetComponent<Text>();
         Button Buy = freeGold1.transform.Find("Button_Buy").GetComponent<Button>();
-        Text Money = freeGold1.transform.Find("Button_Buy/Text_Money").GetComponent<Text>();
         if (span.TotalSeconds <= 0 && GameLogic.Open == 1)
         {
             Time.text = string.Empty;
@@ -324,7 +323,6 @@ public class UIGameSkin : BaseUIPage
         TimeSpan span2 = GameDataManager.Instance.nextFreeDate2 - DateTime.Now;
         Text Time2 = freeGold2.transform.Find("Text_Time").GetComponent<Text>().GetComponent<Text>();
         Button Buy2 = freeGold2.transform.Find("Button_Buy").GetComponent<Button>();
-        Text Money2 = freeGold2.transform.Find("Button_Buy/Text_Money").GetComponent<Text>();
 
         if (span2.TotalSeconds <= 0 && GameLogic.Open == 1)
         {
@@ -343,7 +341,6 @@ public class UIGameSkin : BaseUIPage
         TimeSpan span3 = GameDataManager.Instance.nextFreeDate3 - DateTime.Now;
         Text Time3 = freeGold3.transform.Find("Text_Time").GetComponent<Text>().GetComponent<Text>();
         Button Buy3 = freeGold3.transform.Find("Button_Buy").GetComponent<Button>();
-        Text Money3 = freeGold3.transform.Find("Button_Buy/Text_Money").GetComponent<Text>();
 
         if (span3.TotalSeconds <= 0 && GameLogic.Open == 1)
         {
