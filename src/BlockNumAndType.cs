@@ -44,7 +44,7 @@ public class BlockNumAndType : MonoBehaviour {
             {
                 // TextReduce is the animated hit count and TextSum the starting one, so the bar
                 // drains as hits land: 3 of 6 left gives a fill of 0.5.
-                BlockBlood.fillAmount = float.Parse((TextReduce / TextSum).ToString());
+                BlockBlood.fillAmount = TextReduce / TextSum;
             }
         }
     }
@@ -522,7 +522,7 @@ public class BlockNumAndType : MonoBehaviour {
     {
         // This loads a sprite from Resources and puts it on both the health bar and the
         // hit-animation image.
-        string str = $"Prefabs/Block/SpecialBlock/" + SpecialName;
+        string str = "Prefabs/Block/SpecialBlock/" + SpecialName;
         Sprite prefab = Resources.Load(str, typeof(Sprite)) as Sprite;
         BlockBlood.sprite = prefab;
         BlockAnim.sprite = prefab;
@@ -532,7 +532,7 @@ public class BlockNumAndType : MonoBehaviour {
     /// </summary>
     public void ChangeSelf(string SpecialName)
     {
-        string str = $"Prefabs/Block/SpecialBlock/" + SpecialName;
+        string str = "Prefabs/Block/SpecialBlock/" + SpecialName;
         Sprite prefab = Resources.Load(str, typeof(Sprite)) as Sprite;
         imageSelf.sprite = prefab;
     }

@@ -122,9 +122,9 @@ public class CardManager : MonoBehaviour
     void Awake()
     {
         _instance = this;
-        CardParent = transform.GetComponent<Transform>().Find("Panel_CardBackGround/CardParent");
-        theFirstCardPlace = transform.GetComponent<Transform>().Find("UI_Down/NextCardsBackGround/theFirstCard");
-        theSecondCardPlace = transform.GetComponent<Transform>().Find("UI_Down/NextCardsBackGround/theSecondCard");
+        CardParent = transform.Find("Panel_CardBackGround/CardParent");
+        theFirstCardPlace = transform.Find("UI_Down/NextCardsBackGround/theFirstCard");
+        theSecondCardPlace = transform.Find("UI_Down/NextCardsBackGround/theSecondCard");
         theFirstCard = gameObject.GetComponent<Card>();
         theSecondCard = gameObject.GetComponent<Card>();
         init();

@@ -200,7 +200,7 @@ public class GamePlayerPrefsManager : Singleton<GamePlayerPrefsManager>
     public void SaveTasksData(string _index, int _ncount)
     {
         if (!Detection(TasksData))
-            jsonData[TasksData] = (string) string.Empty;
+            jsonData[TasksData] = string.Empty;
         // Task progress is kept as a JSON string nested inside the save, so it is parsed and
         // written back on every update.
         var tempJsonData = JsonMapper.ToObject(jsonData[TasksData].ToString());
@@ -216,7 +216,7 @@ public class GamePlayerPrefsManager : Singleton<GamePlayerPrefsManager>
         }
 
         // Re-serialized to a string so the outer save keeps a single string value for this key.
-        jsonData[TasksData] = (string) tempJsonData.ToJson();
+        jsonData[TasksData] = tempJsonData.ToJson();
 
         SaveData();
     }

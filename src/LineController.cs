@@ -471,10 +471,10 @@ public class LineController : MonoBehaviour
 
     public void StarEffect(Card card)
     {
-        GameObject star = GameObjectPool.Get("Card/Star",card.transform.transform.gameObject);
+        GameObject star = GameObjectPool.Get("Card/Star",card.gameObject);
         star.transform.localPosition = Vector3.zero;
-        star.transform.SetParent(card.transform.transform);
-        Tweener tweener = star.transform.DOLocalMove(new Vector3(0, 100, 0), 0.5f).OnComplete(() =>
+        star.transform.SetParent(card.transform);
+        star.transform.DOLocalMove(new Vector3(0, 100, 0), 0.5f).OnComplete(() =>
         {
         });
     }

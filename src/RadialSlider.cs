@@ -141,7 +141,7 @@ public class RadialSlider : MonoBehaviour
         {
             Time.timeScale = 1;
             Singleton<GamePlayerPrefsManager>.Instance.SaveData("RemoveLine",0);
-            dir = (Vector2)GetNormalDir(GamePlayer.Instance.FirstBall.transform.position, pos);
+            dir = GetNormalDir(GamePlayer.Instance.FirstBall.transform.position, pos);
             // A release below or beside the first ball (0.2 or less on y) fires along the arrow,
             // clamped to 15..165 degrees like it.
             if (dir.y <= 0.2)

@@ -23,8 +23,8 @@ public class TakePhoto : Singleton<TakePhoto> {
 
     IEnumerator GetScreenTexture(RectTransform _target, Camera _targetCamera, System.Action<Texture2D> _callback)
     {
-        int capwidth = (int)Screen.width;
-        int capheight = (int)Screen.width;
+        int capwidth = Screen.width;
+        int capheight = Screen.width;
         Vector2 screenPos = RectTransformUtility.WorldToScreenPoint(_targetCamera, _target.position);
         float capx = screenPos.x;
         float capy = screenPos.y;

@@ -85,7 +85,7 @@ public class UIGameSkin : BaseUIPage
             Text Money = shopObj.transform.Find("Button_Buy/Text_Money").GetComponent<Text>();
             Image Gold = shopObj.transform.Find("Static_ImageGold").GetComponent<Image>();
             Text GoldNumTxt = shopObj.transform.Find("Text_GoldNum").GetComponent<Text>();
-            Text Time = shopObj.transform.Find("Text_Time").GetComponent<Text>().GetComponent<Text>();
+            Text Time = shopObj.transform.Find("Text_Time").GetComponent<Text>();
             if (price == 0)
             {
                 Debug.Log(price);
@@ -302,7 +302,7 @@ public class UIGameSkin : BaseUIPage
     void UpdateTime()
     {
         TimeSpan span = GameDataManager.Instance.nextFreeDate1 - DateTime.Now;
-        Text Time = freeGold1.transform.Find("Text_Time").GetComponent<Text>().GetComponent<Text>();
+        Text Time = freeGold1.transform.Find("Text_Time").GetComponent<Text>();
         Button Buy = freeGold1.transform.Find("Button_Buy").GetComponent<Button>();
         if (span.TotalSeconds <= 0 && GameLogic.Open == 1)
         {
@@ -321,7 +321,7 @@ public class UIGameSkin : BaseUIPage
             TestExtend.SetActive(Time.transform, false);
         }
         TimeSpan span2 = GameDataManager.Instance.nextFreeDate2 - DateTime.Now;
-        Text Time2 = freeGold2.transform.Find("Text_Time").GetComponent<Text>().GetComponent<Text>();
+        Text Time2 = freeGold2.transform.Find("Text_Time").GetComponent<Text>();
         Button Buy2 = freeGold2.transform.Find("Button_Buy").GetComponent<Button>();
 
         if (span2.TotalSeconds <= 0 && GameLogic.Open == 1)
@@ -339,7 +339,7 @@ public class UIGameSkin : BaseUIPage
             TestExtend.SetActive(Time2.transform, false);
         }
         TimeSpan span3 = GameDataManager.Instance.nextFreeDate3 - DateTime.Now;
-        Text Time3 = freeGold3.transform.Find("Text_Time").GetComponent<Text>().GetComponent<Text>();
+        Text Time3 = freeGold3.transform.Find("Text_Time").GetComponent<Text>();
         Button Buy3 = freeGold3.transform.Find("Button_Buy").GetComponent<Button>();
 
         if (span3.TotalSeconds <= 0 && GameLogic.Open == 1)
