@@ -158,9 +158,9 @@ public class Ball : MonoBehaviour
 
             }
 
-            if (transform.localPosition.y != -720)
+            if (transform.localPosition.y != TheSpeceBallData.BallYPosition)
             {
-                transform.localPosition = new Vector2(transform.localPosition.x, -720);
+                transform.localPosition = new Vector2(transform.localPosition.x, TheSpeceBallData.BallYPosition);
             }
             rigidBody.velocity = Vector3.zero;
             rigidBody.Sleep();

@@ -76,7 +76,7 @@ public class GameDataManager
     public void GetTimeData()
     {
         // Backdated 600 seconds so an interstitial counts as due immediately.
-        lastInterstitialDate = System.DateTime.Now.AddSeconds(-600);
+        lastInterstitialDate = System.DateTime.Now.AddSeconds(-TheSpeceBallData.AgainInterstitialInterval);
         // Free rewards open 10, 15 and 20 minutes after this call, measured from local time.
         nextFreeDate1 = System.DateTime.Now.AddSeconds(600);
         nextFreeDate2 = System.DateTime.Now.AddSeconds(900);

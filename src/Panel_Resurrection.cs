@@ -50,7 +50,7 @@ public class Panel_Resurrection : BaseUIPage
         {
             TestExtend.PlayAudio(reviveGold1Btn);
             // With too little gold, the skin page opens and nothing is charged.
-            if (GameDataManager.PlayerGoldNum < 20)
+            if (GameDataManager.PlayerGoldNum < TheSpeceBallData.FirstRevivePrice)
             {
                 UIManager.Instance.ShowPage<UIGameSkin>();
                 return;
@@ -62,7 +62,7 @@ public class Panel_Resurrection : BaseUIPage
             }
 
             // Gold is deducted and saved before the revive runs, so the spend persists either way.
-            GameDataManager.PlayerGoldNum -= 20;
+            GameDataManager.PlayerGoldNum -= TheSpeceBallData.FirstRevivePrice;
             Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerGoldNum", GameDataManager.PlayerGoldNum);
             BlockManager.Instance.Recive(TheSpeceBallData.ReciveNum);
             TheSpeceBallData.isContinue = true;
@@ -76,7 +76,7 @@ public class Panel_Resurrection : BaseUIPage
         {
             TestExtend.PlayAudio(reviveGold2Btn);
             // Second revive costs 30 gold instead of 20.
-            if (GameDataManager.PlayerGoldNum < 30)
+            if (GameDataManager.PlayerGoldNum < TheSpeceBallData.SecondRevivePrice)
             {
                 UIManager.Instance.ShowPage<UIGameSkin>();
                 return;
@@ -87,7 +87,7 @@ public class Panel_Resurrection : BaseUIPage
                 PlatformUtil.Instance().OnTDEvent("使用30金币复活");
             }
 
-            GameDataManager.PlayerGoldNum -= 30;
+            GameDataManager.PlayerGoldNum -= TheSpeceBallData.SecondRevivePrice;
             Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerGoldNum", GameDataManager.PlayerGoldNum);
             BlockManager.Instance.Recive(TheSpeceBallData.ReciveNum);
             TheSpeceBallData.isContinue = true;
