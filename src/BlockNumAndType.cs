@@ -77,9 +77,9 @@ public class BlockNumAndType : MonoBehaviour {
         if (RandomNum <= 75)
         {
             LineManager manager = tran.GetComponentInParent<LineManager>();
-            GameObject gold = GameObjectPool.Get("Prefabs/Suppy", manager.gameObject);
-            gold.transform.position = tran.transform.position;
-            BlockNumAndType block = gold.transform.GetComponent<BlockNumAndType>();
+            GameObject suppy = GameObjectPool.Get("Prefabs/Suppy", manager.gameObject);
+            suppy.transform.position = tran.transform.position;
+            BlockNumAndType block = suppy.transform.GetComponent<BlockNumAndType>();
             block.InfoLine.TypeLine = LineType.Suppy;
             // The pickup is added to the line's list so it is tracked and removed like the other
             // entries.
@@ -245,9 +245,8 @@ public class BlockNumAndType : MonoBehaviour {
     /// </summary>
     public void BlockHoleEffect()
     {
-        LineManager manager = transform.GetComponentInParent<LineManager>();
-        GameObject Prism = GameObjectPool.Get("Prefabs/Effects/SpecialEffects_BlackHoleHit", BlockManager.Instance.EffectParent.gameObject);
-        Prism.transform.position = transform.position;
+        GameObject blackHoleHit = GameObjectPool.Get("Prefabs/Effects/SpecialEffects_BlackHoleHit", BlockManager.Instance.EffectParent.gameObject);
+        blackHoleHit.transform.position = transform.position;
     }
     /// <summary>
     /// 炸弹方块

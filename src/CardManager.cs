@@ -380,7 +380,7 @@ public class CardManager : MonoBehaviour
     /// </summary>
     public void CreatNewCard()
     {
-        string boomBallNum1 = string.Empty;
+        string cardPrefabName = string.Empty;
         // Counter rule: each 2, 4, 8 or 16 adds one and each 32 or 64 takes one away. When the
         // count reaches TrapNum, the next card is forced to 32 or 64 at even odds and the count
         // restarts at zero.
@@ -393,7 +393,7 @@ public class CardManager : MonoBehaviour
             }
             else { NumValue = 64; }
             
-            boomBallNum1 = CardHelper.GetPrefabName(NumValue);
+            cardPrefabName = CardHelper.GetPrefabName(NumValue);
             smallNumTime = 0;
         }
         else
@@ -435,7 +435,7 @@ public class CardManager : MonoBehaviour
                 NumValue = 64;
                 smallNumTime--;
             }
-            boomBallNum1 = CardHelper.GetPrefabName(NumValue);
+            cardPrefabName = CardHelper.GetPrefabName(NumValue);
         }
 
 
@@ -443,7 +443,7 @@ public class CardManager : MonoBehaviour
         // equal odds. Both are saved so a later load can restore them.
         if (isInit)
         {
-            string boomBallNum2 = string.Empty;
+            string bottomCardPrefabName = string.Empty;
             int j = Random.Range(0, 3);
             if (j == 0)
             {
@@ -457,13 +457,13 @@ public class CardManager : MonoBehaviour
             {
                 NumValue1 = 8;
             }
-            boomBallNum2 = CardHelper.GetPrefabName(NumValue1);
+            bottomCardPrefabName = CardHelper.GetPrefabName(NumValue1);
 
             // The opening deal does not count toward the forced large card.
             smallNumTime = 0;
-            GameObject BoomBall1 = GameObjectPool.Get(boomBallNum1, CardParent.gameObject);
-            BoomBall1.transform.position = theSecondCardPlace.position;
-            theSecondCard = BoomBall1.GetComponent<Card>();
+            GameObject firstCardObject = GameObjectPool.Get(cardPrefabName, CardParent.gameObject);
+            firstCardObject.transform.position = theSecondCardPlace.position;
+            theSecondCard = firstCardObject.GetComponent<Card>();
             theSecondCard.BigAnimation();
             theSecondCard.Info.Value = NumValue;
             theSecondCard.Info.Type = CardType.Normal;
@@ -474,9 +474,9 @@ public class CardManager : MonoBehaviour
   
             theFirstCard.CanDrag();
             theFirstCard.SetOrderLast();
-            GameObject BoomBall2 = GameObjectPool.Get(boomBallNum2, CardParent.gameObject);
-            BoomBall2.transform.position = theSecondCardPlace.position;
-            theSecondCard = BoomBall2.GetComponent<Card>();
+            GameObject secondCardObject = GameObjectPool.Get(bottomCardPrefabName, CardParent.gameObject);
+            secondCardObject.transform.position = theSecondCardPlace.position;
+            theSecondCard = secondCardObject.GetComponent<Card>();
             theSecondCard.Info.Value = NumValue1;
             Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerInfoBottom", theSecondCard.Info.Value);
             theSecondCard.Info.Type = CardType.Normal;
@@ -501,9 +501,9 @@ public class CardManager : MonoBehaviour
        
             theFirstCard.CanDrag();
             theFirstCard.SetOrderLast();
-            GameObject BoomBall2 = GameObjectPool.Get(boomBallNum1, CardParent.gameObject);
-            BoomBall2.transform.position = theSecondCardPlace.position;
-            theSecondCard = BoomBall2.GetComponent<Card>();
+            GameObject secondCardObject = GameObjectPool.Get(cardPrefabName, CardParent.gameObject);
+            secondCardObject.transform.position = theSecondCardPlace.position;
+            theSecondCard = secondCardObject.GetComponent<Card>();
             theSecondCard.Info.Value = NumValue;
             Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerInfoBottom", theSecondCard.Info.Value);
             theSecondCard.Info.Type = CardType.Normal;

@@ -496,13 +496,13 @@ public class LineController : MonoBehaviour
         listCard.Clear();
         for (int i = 0; i < InfoValue.Count; i++)
         {
-            GameObject gameObject = GameObjectPool.Get("Card/Card" + InfoValue[i].ToString(),
+            GameObject cardObject = GameObjectPool.Get("Card/Card" + InfoValue[i].ToString(),
                 UI.CardFinalParent.gameObject);
             // Card i sits i YOffsets below the first slot.
-            gameObject.transform.localPosition = new Vector3(UI.tran_FirstPos.localPosition.x,
+            cardObject.transform.localPosition = new Vector3(UI.tran_FirstPos.localPosition.x,
                 UI.tran_FirstPos.localPosition.y - Twenty48Data.YOffset *i);
-            Debug.Log(gameObject.transform.localPosition);
-            Card card = gameObject.GetComponent<Card>();            
+            Debug.Log(cardObject.transform.localPosition);
+            Card card = cardObject.GetComponent<Card>();            
             card.Info.Value = InfoValue[i];
             card.UnableDrag();
             listCard.Add(card);
@@ -549,11 +549,11 @@ public class LineController : MonoBehaviour
         CardManager._instance.SaveInfo();
 
         Debug.Log(CardManager.CurDragValue.ToString());
-        GameObject gameObject2 = GameObjectPool.Get("Card/Card" + CardManager.CurDragValue.ToString(),
+        GameObject cardCurrentObject = GameObjectPool.Get("Card/Card" + CardManager.CurDragValue.ToString(),
             UI.CardFinalParent.gameObject);
-        gameObject2.transform.position = CardManager.theFirstCardPlace.position;
-        gameObject2.transform.SetParent(GameParentManager.CardParent.transform);
-        Card cardCurrent = gameObject2.GetComponent<Card>();
+        cardCurrentObject.transform.position = CardManager.theFirstCardPlace.position;
+        cardCurrentObject.transform.SetParent(GameParentManager.CardParent.transform);
+        Card cardCurrent = cardCurrentObject.GetComponent<Card>();
         CardManager._instance.CardTheFirst(cardCurrent);
         Debug.Log(CardManager.SpecialCard);
         if (CardManager.SpecialCard != CardType.Normal)
@@ -702,10 +702,10 @@ public class LineController : MonoBehaviour
         listCard.Clear();
         for (int i = 0; i < InfoValueContinue.Count; i++)
         {
-            GameObject gameObject = GameObjectPool.Get("Card/Card" + InfoValueContinue[i].ToString(),UI.CardFinalParent.gameObject);
-            gameObject.transform.localPosition = new Vector3(UI.tran_FirstPos.localPosition.x,
+            GameObject cardObject = GameObjectPool.Get("Card/Card" + InfoValueContinue[i].ToString(),UI.CardFinalParent.gameObject);
+            cardObject.transform.localPosition = new Vector3(UI.tran_FirstPos.localPosition.x,
                 UI.tran_FirstPos.localPosition.y - Twenty48Data.YOffset *i);
-            Card card = gameObject.GetComponent<Card>();
+            Card card = cardObject.GetComponent<Card>();
             card.Info.Value = InfoValueContinue[i];
             card.UnableDrag();
             if (card.Info.Value == 2048)
@@ -715,7 +715,7 @@ public class LineController : MonoBehaviour
             else
             {
                 listCard.Add(card);
-                UI.AddChild(gameObject, false, null);
+                UI.AddChild(cardObject, false, null);
                 isFull = listCard.Count >= 8;
             }
 

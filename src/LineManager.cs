@@ -161,10 +161,10 @@ public class LineManager : MonoBehaviour
                     BornGold();
                 }
 
-                for (int a1 = 0; a1 < BlockManager.Instance.ListBlockManager.Count; a1++)
+                for (int j = 0; j < BlockManager.Instance.ListBlockManager.Count; j++)
                 {
 
-                    BlockManager.Instance.ListBlockManager[a1].SaveGame();
+                    BlockManager.Instance.ListBlockManager[j].SaveGame();
                 }
                 BlockManager.Instance.SaveGame();
                 Singleton<GamePlayerPrefsManager>.Instance.SaveData("RemoveLine", 0);
@@ -310,12 +310,12 @@ public class LineManager : MonoBehaviour
     private void BornGold()
     {
         int index = Random.Range(0, ListSuppy.Count);
-        GameObject suppy = GameObjectPool.Get("Prefabs/Gold", this.gameObject);
-        suppy.transform.localPosition = new Vector3(ThePosObj.localPosition.x + TheSpeceBallData.XBlockOffset * ListSuppy[index], ThePosObj.localPosition.y, 0);
+        GameObject gold = GameObjectPool.Get("Prefabs/Gold", this.gameObject);
+        gold.transform.localPosition = new Vector3(ThePosObj.localPosition.x + TheSpeceBallData.XBlockOffset * ListSuppy[index], ThePosObj.localPosition.y, 0);
         BlockManager.Instance.isSuppyNumRepet = index;
-        BlockNumAndType suppy1 = suppy.transform.GetComponent<BlockNumAndType>();
-        suppy1.InfoLine.TypeLine = LineType.Gold;
-        ListBlock.Add(suppy1);
+        BlockNumAndType gold1 = gold.transform.GetComponent<BlockNumAndType>();
+        gold1.InfoLine.TypeLine = LineType.Gold;
+        ListBlock.Add(gold1);
     }
 
     public void Remove()

@@ -280,14 +280,14 @@ public class UIGameSkin : BaseUIPage
         TimeReckon timeReckon = Singletion<TimeReckonManager>.Instance.CreateTimeReckon(gameobject);
         timeReckon.StartTimerForPreMoment(5, 0.05f, () =>
         {
-            GameObject Ball = GameObjectPool.Get("Prefabs/Gold", obj);
-            Ball.transform.localScale = Vector3.one;
-            Ball.transform.localPosition = Vector3.zero;
-            Ball.transform.SetParent(GoldParent.transform);
+            GameObject gold = GameObjectPool.Get("Prefabs/Gold", obj);
+            gold.transform.localScale = Vector3.one;
+            gold.transform.localPosition = Vector3.zero;
+            gold.transform.SetParent(GoldParent.transform);
             // Each sprite is destroyed when its 0.2 s move ends.
-            var temp = Ball.transform.DOLocalMove(Vector3.zero, 0.2f).onComplete = () =>
+            gold.transform.DOLocalMove(Vector3.zero, 0.2f).onComplete = () =>
             {
-                GameObject.Destroy(Ball.gameObject);
+                GameObject.Destroy(gold.gameObject);
             };
         }, () =>
         {
