@@ -38,13 +38,12 @@ public class TimeReckonManager : Singletion<TimeReckonManager>
             name = string.Format("Timer For {0}{1}", _target.name, num);
             num++;
         }
-        string name2 = name;
-        GameObject g = new GameObject(name2);
+        GameObject g = new GameObject(name);
         TimeReckon timer = g.AddComponent<TimeReckon>();
         timer.target = _target;
-        timer.ReckonName = name2;
+        timer.ReckonName = name;
 
-        reckonDic.Add(name2, timer);
+        reckonDic.Add(name, timer);
 
         return timer;
     }

@@ -87,8 +87,6 @@ public class UIGameSetting : BaseUIPage
     protected override void Start()
     {
         //初始化
-        //游戏音效状态
-        int sound = Singleton<GamePlayerPrefsManager>.Instance.GetIntData("SoundOpen");
         //游戏背景音乐状态
         int music = Singleton<GamePlayerPrefsManager>.Instance.GetIntData("MusicOpen");
         //游戏震动状态

@@ -75,7 +75,6 @@ public class UIGameSkin : BaseUIPage
             GameObject shopObj = GameObject.Instantiate(shopPre, shopContent);
             shopObj.SetActive(true);
 
-            int Num = GameStaticDataManager.GetShopDataBaseIndex(item.Index).MoneyNum;
             float price = GameStaticDataManager.GetShopDataBaseIndex(item.Index).Price;
 
             Image ItemImage = shopObj.transform.Find("Image_Glod").GetComponent<Image>();

@@ -31,7 +31,6 @@ public class UIGameStart : BaseUIPage
 
     protected override void Awake()
     {
-        TimeSpan span = GameDataManager.Instance.nextFreeDate1 - DateTime.Now;
         Level = transform.Find("Anchor_TopLeft/Level/Text_Level").GetComponent<Text>();
         Text_Gold_Num = transform.Find("Anchor_TopRight/GoldCoin/Text_GoldCoin").GetComponent<Text>();
         setBtn = transform.Find("Button_Sitting").GetComponent<Button>();
