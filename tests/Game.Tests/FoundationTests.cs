@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The parts the build issue makes work: saved data, timers, the pool and a row's move.</summary>
+/// <summary>What both games rest on: saved data, timers, the pool and a row's move.</summary>
 public class FoundationTests
 {
     [Fact]
