@@ -47,8 +47,8 @@ public class GameObjectPool
         {
 
             // On a pool miss a new copy is made under obj; the prefab must exist in Resources.
-            GameObject pool = Object.Instantiate(Resources.Load(prefabName), obj.transform) as GameObject;
-            return pool;
+            GameObject go = Object.Instantiate(Resources.Load(prefabName), obj.transform) as GameObject;
+            return go;
         }
     }
     public static GameObject Get2(string prefabName, GameObject obj, Vector3 position, Quaternion rotation)
@@ -67,9 +67,9 @@ public class GameObjectPool
         }
         else
         {
-            GameObject pool = Object.Instantiate(Resources.Load(prefabName), position, rotation, obj.transform) as GameObject;
+            GameObject go = Object.Instantiate(Resources.Load(prefabName), position, rotation, obj.transform) as GameObject;
 
-            return pool;
+            return go;
         }
     }
     public static GameObject Return(GameObject o)
