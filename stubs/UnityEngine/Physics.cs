@@ -48,8 +48,8 @@ namespace UnityEngine
         static void Send((BoxCollider a, BoxCollider b) pair, string phase)
         {
             bool trigger = pair.a.isTrigger || pair.b.isTrigger;
-            pair.a.gameObject.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase, trigger ? (object)pair.b : new Collision { collider = pair.b });
-            pair.b.gameObject.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase, trigger ? (object)pair.a : new Collision { collider = pair.a });
+            pair.a.gameObject.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase, trigger ? pair.b : new Collision { collider = pair.b });
+            pair.b.gameObject.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase, trigger ? pair.a : new Collision { collider = pair.a });
         }
 
         static bool Overlap(BoxCollider a, BoxCollider b)
